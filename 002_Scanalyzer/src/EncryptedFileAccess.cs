@@ -1,0 +1,12 @@
+namespace Scanalyzer
+{
+    /// <summary>
+    /// Holds no state or behaviour; constructing it does nothing.
+    /// </summary>
+    class EncryptedFileAccess
+    {
+        public EncryptedFileAccess()
+        {
+        }
+    }
+}
