@@ -176,6 +176,17 @@ namespace Scanalyzer
         }
 
         /// <summary>
+        /// The scanner's event file from the database.
+        /// </summary>
+        public INIClass EventFile
+        {
+            get
+            {
+                return _ScannerDetails.EVTFile;
+            }
+        }
+
+        /// <summary>
         /// ConfigItemManager with Database of Scanner
         /// </summary>
         public ConfigurationItemManager ConfigManager

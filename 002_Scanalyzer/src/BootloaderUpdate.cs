@@ -438,7 +438,7 @@ namespace Scanalyzer
 
                 // The scanner stays in bootloader mode after the firmware so the configuration
                 // download can follow without re-entering it.
-                Boolean Success = _Scanner.DownloadSyncCmdResponse(FirmwareRecords, FirmwareRecordsResponses, EnterBootloaderMode, ExitBootloaderMode:false);
+                Boolean Success = _Scanner.DownloadSyncCmdResponse(FirmwareRecords, FirmwareRecordsResponses, EnterBootloaderMode, ignore_errors:false);
 
                 // Ends the polling loop in UpdateFirmwareBar.
                 FirmwareFinished = true;

@@ -80,7 +80,7 @@ namespace Scanalyzer
 
                         // FileMode.Create empties a rotated file that already exists;
                         // FileShare.Read lets other programs read the log while it is open.
-                        FileStream LogFileStream = File.Open(logFile, FileMode.Create, FileAccess.Write, FileShare.Read);
+                        FileStream LogFileStream = File.Open(logFile, FileMode.Create, System.IO.FileAccess.Write, FileShare.Read);
                         singleton.LogFileWriter = new StreamWriter((Stream)LogFileStream);
                         singleton.LogFileWriter.AutoFlush = true;
 

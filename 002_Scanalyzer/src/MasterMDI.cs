@@ -5,7 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Scanalyzer.Application_Forms;
-using Utilities;
 
 namespace Scanalyzer
 {
@@ -688,7 +687,7 @@ namespace Scanalyzer
         private void manageFeatureKeyToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Uses the last identified scanner type, not the Scanner property.
-            Scanalyzer.DialogBoxes.FeatureKey key = new DialogBoxes.FeatureKey(Scanalyzer.Base_Generics.ScannerIdentifier.LastScannerInformation.ScannerType);
+            Scanalyzer.DialogBoxes.FeatureKey key = new DialogBoxes.FeatureKey(Scanalyzer.ScannerIdentifier.LastScannerInformation.ScannerType);
             key.ShowDialog();
         }
         /// <summary>

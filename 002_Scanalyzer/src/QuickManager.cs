@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using SymbologyPackage;
 using Scanalyzer.Scripts;
-using Scanalyzer.Misc_Forms;
 
 namespace Scanalyzer
 {
