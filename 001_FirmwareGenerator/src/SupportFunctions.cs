@@ -44,9 +44,7 @@ namespace FirmwareGenerator
                 NSR nsr = new NSR();
                 int BlockSoftwareID = RemoveLengthReturnInt(ref Header, 8);
 
-                // The cast happens before the shift, so a BlockType of 0x80 or more shifts in sign
-                // bits and comes out negative.
-                nsr.Header.BlockType = (int)(BlockSoftwareID & 0xFF000000) >> 24;
+                nsr.Header.BlockType = (int)((BlockSoftwareID & 0xFF000000) >> 24);
                 // Word layout: bits 31-24 type, 23-8 software ID, 7-2 hardware ID, 1-0 format; for
                 // example 0x0312340D gives type 3, software 0x1234, hardware 3, format 1.
                 nsr.Header.SoftwareID = (BlockSoftwareID & 0x00FFFF00) >> 8;
