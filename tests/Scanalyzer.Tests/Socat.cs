@@ -1,0 +1,41 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+namespace Scanalyzer.Tests
+{
+    /// <summary>
+    /// A pseudo-terminal made by socat at its own link path, with a socat address (such as
+    /// SYSTEM:"cat") at the far end; the test ends it by its process id.
+    /// </summary>
+    public sealed class Socat : IDisposable
+    {
+        public readonly string Link;
+        private readonly Process Process;
+
+        public Socat(string name, string farEnd)
+        {
+            Link = "/tmp/ttyScanalyzer" + name;
+            ProcessStartInfo psi = new ProcessStartInfo("socat", string.Format("PTY,link={0},raw,echo=0 {1}", Link, farEnd));
+            psi.UseShellExecute = false;
+            Process = Process.Start(psi);
+            for (int i = 0; i < 100 && !File.Exists(Link); i++)
+            {
+                Thread.Sleep(50);
+            }
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Process.Kill();
+                Process.WaitForExit(2000);
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
