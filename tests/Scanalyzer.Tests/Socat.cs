@@ -14,9 +14,9 @@ namespace Scanalyzer.Tests
         public readonly string Link;
         private readonly Process Process;
 
-        public Socat(string name, string farEnd)
+        public Socat(string name, string farEnd, string link = null)
         {
-            Link = "/tmp/ttyScanalyzer" + name;
+            Link = link ?? "/tmp/ttyScanalyzer" + name;
             ProcessStartInfo psi = new ProcessStartInfo("socat", string.Format("PTY,link={0},raw,echo=0 {1}", Link, farEnd));
             psi.UseShellExecute = false;
             Process = Process.Start(psi);

@@ -31,7 +31,16 @@ namespace Scanalyzer.Tests
 
         private void Tick(object state)
         {
-            foreach (Form form in Application.OpenForms)
+            Form[] forms;
+            try
+            {
+                forms = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<Form>(Application.OpenForms));
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            foreach (Form form in forms)
             {
                 if (!form.Modal || !form.IsHandleCreated)
                 {
@@ -66,6 +75,69 @@ namespace Scanalyzer.Tests
         public void Dispose()
         {
             Timer.Dispose();
+        }
+
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
+        private static Thread UiThread;
+
+        /// <summary>
+        /// Runs the action on the one thread all the tests' forms live on, as the program's own
+        /// forms live on its main thread.
+        /// </summary>
+        public static void Run(Action action)
+        {
+            lock (Work)
+            {
+                if (UiThread == null)
+                {
+                    UiThread = new Thread(() =>
+                    {
+                        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                        foreach (Action a in Work.GetConsumingEnumerable())
+                        {
+                            a();
+                        }
+                    });
+                    UiThread.IsBackground = true;
+                    UiThread.SetApartmentState(ApartmentState.STA);
+                    UiThread.Start();
+                }
+            }
+            Exception error = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                Work.Add(() =>
+                {
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    done.Set();
+                });
+                done.WaitOne();
+            }
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+
+        /// <summary>
+        /// Lets the forms handle what is queued for them for a while.
+        /// </summary>
+        public static void Pump(int milliseconds = 200)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            while (DateTime.Now < end);
         }
     }
 }
