@@ -12,10 +12,15 @@ namespace Scanalyzer.Tests
     {
         static ScannerFiles Load(string type, string version)
         {
-            SelectScannerConfig ssc = new SelectScannerConfig();
-            ssc.Type_String = type;
-            ssc.Version_String = version;
-            return new CEZFileManager().BuildScannerFiles(ssc, null);
+            ScannerFiles files = null;
+            Ui.Run(() =>
+            {
+                SelectScannerConfig ssc = new SelectScannerConfig();
+                ssc.Type_String = type;
+                ssc.Version_String = version;
+                files = new CEZFileManager().BuildScannerFiles(ssc, null);
+            });
+            return files;
         }
 
         /// <summary>

@@ -33,7 +33,12 @@ namespace Scanalyzer.Tests
             using (DataSaver ds = new DataSaver())
             {
                 ds.SetBool("AdvancedUser", false);
+                ds.SetInt("LockTimeout", 100);
+                ds.SetInt("InterMessageDelay", 20);
                 ds.SetInt("SendRecieveTimeout", 2000);
+                ds.SetInt("ResetScannerTimeout", 1000);
+                ds.SetInt("EnterBootloaderDelay", 200);
+                ds.SetInt("ConnectResponseTimeout", 250);
             }
             using (DataSaver ds = new DataSaver("SecurityString"))
             {

@@ -17,6 +17,7 @@ namespace Scanalyzer.Tests
         public Socat(string name, string farEnd, string link = null)
         {
             Link = link ?? "/tmp/ttyScanalyzer" + name;
+            File.Delete(Link);
             ProcessStartInfo psi = new ProcessStartInfo("socat", string.Format("PTY,link={0},raw,echo=0 {1}", Link, farEnd));
             psi.UseShellExecute = false;
             Process = Process.Start(psi);
@@ -30,8 +31,9 @@ namespace Scanalyzer.Tests
         {
             try
             {
-                Process.Kill();
+                System.Diagnostics.Process.Start("kill", Process.Id.ToString()).WaitForExit();
                 Process.WaitForExit(2000);
+                File.Delete(Link);
             }
             catch (Exception)
             {

@@ -80,7 +80,7 @@ namespace Scanalyzer.Tests
                         save.PerformClick();
                         Assert.Contains("Invalid Setting", dialogs.Closed);
                     }
-                    Assert.Equal(20000, MasterMDI.ResetScannerTimeout);
+                    Assert.Equal(1000, MasterMDI.ResetScannerTimeout);
 
                     box.Text = "1500";
                     ((CheckBox)config.Controls.Find("AdvancedUser", true).Single()).Checked = true;
@@ -90,6 +90,11 @@ namespace Scanalyzer.Tests
                 Assert.Equal(1500, MasterMDI.ResetScannerTimeout);
                 Assert.True(MasterMDI.AdvancedUser);
                 MasterMDI.AdvancedUser = false;
+                using (DataSaver ds = new DataSaver())
+                {
+                    ds.SetInt("ResetScannerTimeout", 1000);
+                }
+                mdi.LoadTimeouts();
                 App.Exit(mdi);
             });
         }
