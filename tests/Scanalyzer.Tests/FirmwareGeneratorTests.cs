@@ -71,7 +71,7 @@ namespace FirmwareGenerator.Tests
             List<NSR> blocks = new List<NSR>();
             using (Scanalyzer.Tests.Ui.CloseDialogs())
             {
-                Assert.Throws<SystemException>(() => SupportFunctions.ParseHeader(ref blocks, "0101010300000000"));
+                Scanalyzer.Tests.Ui.Run(() => Assert.Throws<SystemException>(() => SupportFunctions.ParseHeader(ref blocks, "0101010300000000")));
             }
             Assert.Empty(blocks);
             List<NSR> none = null;

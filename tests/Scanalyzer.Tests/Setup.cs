@@ -24,6 +24,9 @@ namespace Scanalyzer.Tests
 
         public Setup()
         {
+            // Windows Forms binds its synchronization context to the thread that makes the first
+            // control: that must be the tests' UI thread.
+            Ui.Run(() => { });
             Directory.CreateDirectory(Work);
             using (DataSaver ds = new DataSaver("FileBase"))
             {

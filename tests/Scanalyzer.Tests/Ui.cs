@@ -29,6 +29,28 @@ namespace Scanalyzer.Tests
             return new Ui(handle ?? (f => false));
         }
 
+        /// <summary>
+        /// Answers a file dialog with the path; other dialogs are closed.
+        /// </summary>
+        public static Ui ChooseFile(string path)
+        {
+            return CloseDialogs(form =>
+            {
+                Button accept = form.AcceptButton as Button;
+                foreach (Control c in form.Controls)
+                {
+                    ComboBox name = c as ComboBox;
+                    if (accept != null && name != null && name.DropDownStyle != ComboBoxStyle.DropDownList && c.GetType() == typeof(ComboBox))
+                    {
+                        name.Text = path;
+                        accept.PerformClick();
+                        return true;
+                    }
+                }
+                return false;
+            });
+        }
+
         private void Tick(object state)
         {
             Form[] forms;
@@ -40,9 +62,10 @@ namespace Scanalyzer.Tests
             {
                 return;
             }
-            foreach (Form form in forms)
+            // The newest modal form is the one on top.
+            foreach (Form form in System.Linq.Enumerable.Reverse(forms))
             {
-                if (!form.Modal || !form.IsHandleCreated)
+                if (!form.Modal || !form.IsHandleCreated || form is LoadingForm)
                 {
                     continue;
                 }

@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Scanalyzer.Tests
+{
+    /// <summary>
+    /// The scanner stand-in on its own pseudo-terminal, chosen as the program's COM port.
+    /// </summary>
+    public sealed class StandIn : IDisposable
+    {
+        public readonly Socat Socat;
+
+        public StandIn(string name, int type, bool boot = false)
+        {
+            string exe = Path.Combine(Setup.Root, "stubs", "scanner", "bin", "Debug", "net48", "Scanner.exe");
+            Socat = new Socat(name, string.Format("EXEC:\"mono {0} {1}{2}\"", exe, type, boot ? " --boot" : ""));
+            Ui.Run(() => new ComPortDialog().ComNumber = Socat.Link);
+        }
+
+        public void Dispose()
+        {
+            Socat.Dispose();
+        }
+
+        /// <summary>
+        /// Connects from the File menu and returns the information rows the Quick Manager shows.
+        /// </summary>
+        public static string[] Connect(MasterMDI mdi)
+        {
+            mdi.connectToScannerToolStripMenuItem_Click(null, EventArgs.Empty);
+            Ui.Pump();
+            QuickManager qm = mdi.MdiChildren.OfType<QuickManager>().Single();
+            return App.Field<ListBox>(qm, "ScannerInformation").Items.Cast<string>().ToArray();
+        }
+
+        public static string Row(string[] rows, string key)
+        {
+            return rows.Single(r => r.StartsWith(key.PadRight(20) + ":")).Substring(21);
+        }
+    }
+
+    [Collection("Scanalyzer")]
+    public class ConnectTests
+    {
+        [Theory]
+        [InlineData(42, "8300", "USB_COM")]
+        [InlineData(55, "9800i", "IBM_46XX")]
+        public void ConnectsReadsInformationAndChangesInterface(int type, string name, string other)
+        {
+            using (new StandIn("Connect" + type, type))
+            {
+                Ui.Run(() =>
+                {
+                    MasterMDI mdi = App.Start();
+                    string[] rows = StandIn.Connect(mdi);
+                    Assert.True(mdi.Scanner.IsConnected);
+                    Assert.Equal(name, StandIn.Row(rows, "Scanner"));
+                    Assert.Equal("RS232", StandIn.Row(rows, "Interface"));
+                    Assert.Equal("0102", StandIn.Row(rows, "Version"));
+                    Assert.Equal("True", StandIn.Row(rows, "Is Connected?"));
+                    Assert.Equal(type == 55, rows.Any(r => r.StartsWith("Configuration Marker")));
+                    Assert.Equal("&Disconnect", App.Menu(mdi, "connectToScannerToolStripMenuItem").Text);
+
+                    using (Ui.CloseDialogs(form =>
+                    {
+                        if (form is ChangeCurrentInterface)
+                        {
+                            ListBox list = App.Field<ListBox>(form, "InterfaceList");
+                            Assert.DoesNotContain("RS232", list.Items.Cast<string>());
+                            list.SelectedItem = other;
+                            App.Field<Button>(form, "SetInterface").PerformClick();
+                            return true;
+                        }
+                        form.DialogResult = DialogResult.Yes;
+                        form.Close();
+                        return true;
+                    }))
+                    {
+                        mdi.changeInterfaceToolStripMenuItem_Click(null, EventArgs.Empty);
+                    }
+                    Assert.Equal(other, mdi.Scanner.GetCurrentInterface().InterfaceName);
+                    Ui.Pump();
+                    rows = App.Field<ListBox>(mdi.MdiChildren.OfType<QuickManager>().Single(), "ScannerInformation").Items.Cast<string>().ToArray();
+                    Assert.Equal(other, StandIn.Row(rows, "Interface"));
+
+                    using (Ui.CloseDialogs(form => { form.DialogResult = DialogResult.No; form.Close(); return true; }))
+                    {
+                        mdi.connectToScannerToolStripMenuItem_Click(null, EventArgs.Empty);
+                    }
+                    Assert.Null(mdi.Scanner);
+                    Assert.Equal("Connect To &Scanner", App.Menu(mdi, "connectToScannerToolStripMenuItem").Text);
+                    App.Exit(mdi);
+                });
+            }
+        }
+
+        [Fact]
+        public void NoScannerEndsInAMessage()
+        {
+            using (Socat silent = new Socat("Silent", "SYSTEM:\"cat >/dev/null\""))
+            {
+                Ui.Run(() =>
+                {
+                    new ComPortDialog().ComNumber = silent.Link;
+                    MasterMDI mdi = App.Start();
+                    using (Ui dialogs = Ui.CloseDialogs())
+                    {
+                        mdi.connectToScannerToolStripMenuItem_Click(null, EventArgs.Empty);
+                        Assert.Contains("No Scanner Found", dialogs.Closed);
+                    }
+                    Assert.Null(mdi.Scanner);
+                    Assert.EndsWith("  ->  Not Connected.", App.Status(mdi));
+                    Assert.Equal("Connect To &Scanner", App.Menu(mdi, "connectToScannerToolStripMenuItem").Text);
+                    App.Exit(mdi);
+                });
+            }
+        }
+    }
+}
