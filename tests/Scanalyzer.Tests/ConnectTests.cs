@@ -97,6 +97,45 @@ namespace Scanalyzer.Tests
             }
         }
 
+        [Theory]
+        [InlineData(42)]
+        [InlineData(55)]
+        public void CreatesAConfigFileFromTheScanner(int type)
+        {
+            string tex = Path.Combine(Setup.Work, "FromScanner" + type + ".tex");
+            File.Delete(tex);
+            using (new StandIn("Create" + type, type))
+            {
+                Ui.Run(() =>
+                {
+                    MasterMDI.AdvancedUser = true;
+                    try
+                    {
+                        MasterMDI mdi = App.Start();
+                        StandIn.Connect(mdi);
+                        string reply = "";
+                        Assert.True(mdi.Scanner.SendSecureMessage("0010001008", ref reply));
+                        using (Ui dialogs = Ui.ChooseFile(tex))
+                        {
+                            new Scanalyzer.Scripts.CreateScannerDownloadFile().MakeConfigFile();
+                            Assert.Contains("Configuration File Created", dialogs.Closed);
+                        }
+                        mdi.Scanner.DoDisconnect(false);
+                        mdi.Scanner = null;
+                        App.Exit(mdi);
+                    }
+                    finally
+                    {
+                        MasterMDI.AdvancedUser = false;
+                    }
+                });
+            }
+            string[] lines = File.ReadAllLines(tex);
+            Assert.StartsWith("ID CONFIG,CFromScann,CFromScann,", lines[2]);
+            Assert.Contains(lines, l => l.StartsWith("001008"));
+            Assert.DoesNotContain(lines, l => l.StartsWith("001005"));
+        }
+
         [Fact]
         public void NoScannerEndsInAMessage()
         {
