@@ -35,6 +35,8 @@ namespace Scanalyzer
             {
                 config.MergeOverwriteConfig(active);
                 config.ConfigurationName = active.ConfigurationName;
+                config.Factory = active.Factory;
+                config.User = active.User;
             }
             SetConfiguration(config);
             WriteButton.Enabled = Scanner.IsConnected;

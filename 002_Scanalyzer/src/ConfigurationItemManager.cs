@@ -175,7 +175,7 @@ namespace Scanalyzer
         /// </summary>
         public ConfigurationContainer GetDefaultConfiguration()
         {
-            ConfigurationContainer cc = new ConfigurationContainer(this, "Default " + Product);
+            ConfigurationContainer cc = GetBlankConfiguration("Default " + Product);
             foreach (ushort inf in BlockInterfaces())
             {
                 foreach (TagItemDetails tid in TagItems.Values)
@@ -195,7 +195,7 @@ namespace Scanalyzer
         /// </summary>
         public ConfigurationContainer GetMasterConfiguration()
         {
-            ConfigurationContainer cc = new ConfigurationContainer(this, "Master " + Product);
+            ConfigurationContainer cc = GetBlankConfiguration("Master " + Product);
             foreach (ushort inf in BlockInterfaces())
             {
                 foreach (TagItemDetails tid in TagItems.Values)
@@ -209,9 +209,14 @@ namespace Scanalyzer
             return cc;
         }
 
+        /// <summary>
+        /// No tags; its current interface is the first block's.
+        /// </summary>
         public ConfigurationContainer GetBlankConfiguration(string name)
         {
-            return new ConfigurationContainer(this, name);
+            ConfigurationContainer cc = new ConfigurationContainer(this, name);
+            cc.CurrentInterface = BlockInterfaces()[0];
+            return cc;
         }
     }
 }

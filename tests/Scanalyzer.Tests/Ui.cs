@@ -30,12 +30,17 @@ namespace Scanalyzer.Tests
         }
 
         /// <summary>
-        /// Answers a file dialog with the path; other dialogs are closed.
+        /// Answers a file dialog with the path; other dialogs go to the other handler, or are
+        /// closed.
         /// </summary>
-        public static Ui ChooseFile(string path)
+        public static Ui ChooseFile(string path, Func<Form, bool> other = null)
         {
             return CloseDialogs(form =>
             {
+                if (other != null && other(form))
+                {
+                    return true;
+                }
                 Button accept = form.AcceptButton as Button;
                 foreach (Control c in form.Controls)
                 {

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Scanalyzer.Application_Forms;
+using Xunit;
+
+namespace Scanalyzer.Tests
+{
+    [Collection("Scanalyzer")]
+    public class ConfigManagerTests
+    {
+        /// <summary>
+        /// Answers the TagEditor by typing the value into its first interface's editor and
+        /// pressing OK; an editor still open after that is cancelled.
+        /// </summary>
+        static Func<Form, bool> TypeValue(string value)
+        {
+            bool typed = false;
+            return form =>
+            {
+                TagEditor editor = form as TagEditor;
+                if (editor == null)
+                {
+                    return false;
+                }
+                if (typed)
+                {
+                    App.Field<Button>(editor, "TagCancelButton").PerformClick();
+                    return true;
+                }
+                typed = true;
+                InterfaceValueEditor first = editor.Controls.Find("EditorPanel", true).Single().Controls.OfType<InterfaceValueEditor>().First();
+                App.Field<TextBox>(first, "TagEditText").Text = value;
+                App.Field<Button>(editor, "TagOkButton").PerformClick();
+                return true;
+            };
+        }
+
+        static DataGridViewRow Row(ConfigManager manager, ushort tag)
+        {
+            manager.ShowTags(new List<ushort> { tag });
+            return App.Field<DataGridView>(manager, "TagGrid").Rows[0];
+        }
+
+        [Fact]
+        public void OfflineEditExportAndReadBack()
+        {
+            string tex = Path.Combine(Setup.Work, "Offline.tex");
+            File.Delete(tex);
+            Ui.Run(() =>
+            {
+                MasterMDI mdi = App.Start();
+                using (Ui.CloseDialogs(form =>
+                {
+                    SelectScannerConfig select = form as SelectScannerConfig;
+                    if (select != null)
+                    {
+                        App.Field<ComboBox>(select, "TypeBox").SelectedItem = "8300";
+                        App.Field<Button>(select, "OkButton").PerformClick();
+                        return true;
+                    }
+                    if (form is ChangeCurrentInterface)
+                    {
+                        App.Field<ListBox>(form, "InterfaceList").SelectedItem = "RS232";
+                        App.Field<Button>(form, "SetInterface").PerformClick();
+                        return true;
+                    }
+                    form.DialogResult = DialogResult.Yes;
+                    form.Close();
+                    return true;
+                }))
+                {
+                    mdi.manageConfigurationToolStripMenuItem_Click(null, EventArgs.Empty);
+                }
+                Assert.IsType<ConfigOnlyScanner>(mdi.Scanner);
+                ConfigManager manager = mdi.MdiChildren.OfType<ConfigManager>().Single();
+
+                TreeView tree = App.Field<TreeView>(manager, "CategoryTree");
+                Assert.Contains("Beeper", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Tone", "Volume" }, tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Beeper").Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                DataGridViewRow row = Row(manager, 0x0010);
+                Assert.Equal("5 {HEX: 05}", row.Cells[2].Value);
+                Assert.Equal("7 {HEX: 07}", row.Cells[4].Value);
+                Assert.True(((CellContainer)row.Cells[4].Tag).Difference);
+                Assert.True(((RowContainer)Row(manager, 0x0080).Tag).ReadOnly);
+                Assert.False(manager.EditTag(0x0080));
+
+                using (Ui.CloseDialogs(TypeValue("11")))
+                {
+                    Assert.False(manager.EditTag(0x0010));
+                }
+                Assert.Equal(new byte[] { 5 }, manager.Configuration.GetInterfaceTagItem(1, 0x0010).Value);
+
+                using (Ui.CloseDialogs(TypeValue("9")))
+                {
+                    Assert.True(manager.EditTag(0x0010));
+                }
+                Assert.Equal(new byte[] { 9 }, manager.Configuration.GetInterfaceTagItem(1, 0x0010).Value);
+                row = Row(manager, 0x0010);
+                Assert.True(((CellContainer)row.Cells[2].Tag).Edited);
+                Assert.True(((RowContainer)row.Tag).Edited);
+
+                using (Ui.ChooseFile(tex, form =>
+                {
+                    if (form is MakeConfigFile)
+                    {
+                        App.Field<Button>(form, "OkButton").PerformClick();
+                        return true;
+                    }
+                    return false;
+                }))
+                {
+                    App.Field<Button>(manager, "MakeFileButton").PerformClick();
+                }
+                Assert.Contains(File.ReadAllLines(tex), l => l.StartsWith("001009"));
+
+                using (Ui.ChooseFile(tex))
+                {
+                    App.Field<Button>(manager, "OpenButton").PerformClick();
+                }
+                row = Row(manager, 0x0010);
+                Assert.Equal("9 {HEX: 09}", row.Cells[2].Value);
+                Assert.True(((CellContainer)row.Cells[2].Tag).Difference);
+                Assert.False(((CellContainer)row.Cells[2].Tag).Edited);
+
+                mdi.Scanner = null;
+                App.Exit(mdi);
+            });
+        }
+
+        [Fact]
+        public void ConnectedShowsAndWritesTheScannersValues()
+        {
+            using (new StandIn("Manager", 42))
+            {
+                Ui.Run(() =>
+                {
+                    MasterMDI mdi = App.Start();
+                    StandIn.Connect(mdi);
+                    string reply = "";
+                    Assert.True(mdi.Scanner.SendSecureMessage("0010001008", ref reply));
+
+                    mdi.manageConfigurationToolStripMenuItem_Click(null, EventArgs.Empty);
+                    ConfigManager manager = mdi.MdiChildren.OfType<ConfigManager>().Single();
+                    Assert.Equal("8 {HEX: 08}", Row(manager, 0x0010).Cells[2].Value);
+
+                    using (Ui.CloseDialogs(TypeValue("3")))
+                    {
+                        Assert.True(manager.EditTag(0x0010));
+                    }
+                    App.Field<Button>(manager, "WriteButton").PerformClick();
+                    Ui.Pump();
+
+                    Assert.True(mdi.Scanner.SendSecureMessage("00110010", ref reply));
+                    Assert.Equal("02 02 03", reply.Substring(0, 8));
+                    mdi.Scanner.DoDisconnect(false);
+                    mdi.Scanner = null;
+                    App.Exit(mdi);
+                });
+            }
+        }
+    }
+}
