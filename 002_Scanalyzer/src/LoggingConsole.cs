@@ -54,7 +54,7 @@ namespace Scanalyzer
                 SourceList.Items.Add(name);
             }
             SourceList.EndUpdate();
-            SourceList.SelectedItem = SourceList.Items.Contains(selected) ? selected : "FullLog";
+            SourceList.SelectedItem = selected != null && SourceList.Items.Contains(selected) ? selected : "FullLog";
         }
 
         private void SourceList_SelectedIndexChanged(object sender, EventArgs e)

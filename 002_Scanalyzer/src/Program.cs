@@ -318,7 +318,7 @@ namespace Scanalyzer
             {
                 FullPath = ds.GetString( "LogFile", "" );
                 LogCount = ds.GetInt( "LogCount", 9 );
-                logdir = FullPath.Substring( 0, FullPath.LastIndexOf( '\\' ) );
+                logdir = System.IO.Path.GetDirectoryName( FullPath );
             }
             // Set Current to Log
             System.IO.Directory.SetCurrentDirectory( logdir );
