@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel;
 
 namespace Scanalyzer
@@ -31,9 +30,7 @@ namespace Scanalyzer
 			newLoading.SetInformationText("Loading...");
 
 			// The worker starts before ShowDialog so the dialog can block here while the task
-			// runs; completion then hides the form and ShowDialog returns. The form's handle is
-			// made first, since Mono drops it when a dialog closes and the worker's Invoke needs it.
-			IntPtr handle = newLoading.Handle;
+			// runs; completion then hides the form and ShowDialog returns.
 			Bw.RunWorkerAsync();
 
 

@@ -127,7 +127,7 @@ namespace Scanalyzer
 
             // Uses the start address of the first block of type 'P'; if none exists, programming
             // starts at address 0.
-            for (int i = 0; i <= IfParams.NumberOfBlocksInDevice; i++)
+            for (int i = 0; i < IfParams.NumberOfBlocksInDevice; i++)
             {
                 if (IfParams.BlockType[i] == (byte)'P')
                 {

@@ -35,8 +35,9 @@ namespace Scanalyzer
         public void SetInformationText(String s)
         {
             // On a worker thread, Invoke blocks until the UI thread has re-entered this method,
-            // where InvokeRequired is false.
-            if (this.InvokeRequired)
+            // where InvokeRequired is false. Without a handle (Mono drops it when the dialog
+            // closes) there is nothing to invoke on, so the text is set here as .NET does.
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 this.Invoke(Loading, s);
             }
@@ -68,7 +69,7 @@ namespace Scanalyzer
 
         public void SetTotalItemCount(int value)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 this.Invoke(SetTotalCount, value);
             }
@@ -98,7 +99,7 @@ namespace Scanalyzer
 
         public void IncrementOne()
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 this.Invoke(DoStep);
             }
@@ -113,7 +114,7 @@ namespace Scanalyzer
 
         public void SetErrorMessage(String s)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 this.Invoke(Error, s);
             }

@@ -366,7 +366,23 @@ namespace ScannerStandIn
                 CurrentInterface = inf;
                 return Single(ACK);
             }
-            if (!CurrentBlock.ContainsKey(tag))
+            if (tag >= 0x7FF0 && tag != 0x7FF8)
+            {
+                // Configuration file control items: 7FFB selects an interface and restores its
+                // block from the defaults, 7FFE commits the current configuration.
+                ushort inf = value.Length > 0 ? value[value.Length - 1] : (ushort)0;
+                if (tag == 0x7FFB && Interfaces.Contains(inf))
+                {
+                    CurrentInterface = inf;
+                    Current[BlockOf[inf]] = Copy(Defaults)[BlockOf[inf]];
+                }
+                if (tag == 0x7FFE)
+                {
+                    User = Copy(Current);
+                }
+                return Single(ACK);
+            }
+            if (!CurrentBlock.ContainsKey(tag) && tag != 0x7FF8)
             {
                 return null;
             }

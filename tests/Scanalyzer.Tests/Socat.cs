@@ -13,6 +13,15 @@ namespace Scanalyzer.Tests
     {
         public readonly string Link;
         private readonly Process Process;
+        private readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// What the far end has written to its error output so far.
+        /// </summary>
+        public string[] ErrorLines
+        {
+            get { lock (Errors) { return Errors.ToArray(); } }
+        }
 
         public Socat(string name, string farEnd, string link = null)
         {
@@ -20,7 +29,10 @@ namespace Scanalyzer.Tests
             File.Delete(Link);
             ProcessStartInfo psi = new ProcessStartInfo("socat", string.Format("PTY,link={0},raw,echo=0 {1}", Link, farEnd));
             psi.UseShellExecute = false;
+            psi.RedirectStandardError = true;
             Process = Process.Start(psi);
+            Process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (Errors) { Errors.Add(e.Data); } };
+            Process.BeginErrorReadLine();
             for (int i = 0; i < 100 && !File.Exists(Link); i++)
             {
                 Thread.Sleep(50);
