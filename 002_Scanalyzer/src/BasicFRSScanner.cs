@@ -884,7 +884,7 @@ namespace Scanalyzer
                 ScannerInformation si = ScannerIdentifier.LastScannerInformation;
                 using (DataSaver scannerType = ds.GetSub(si.ScannerType))
                 {
-                    if (scannerType.GetSubs().Contains("FeatureKey"))
+                    if (scannerType.GetSubs().Exists(sub => string.Equals(sub, "FeatureKey", StringComparison.OrdinalIgnoreCase)))
                     {
                         returnValue = true;
                     }

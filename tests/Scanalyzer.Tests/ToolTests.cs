@@ -47,6 +47,56 @@ namespace Scanalyzer.Tests
         }
 
         [Fact]
+        public void ManagesTheFeatureKey()
+        {
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\VELRARA\Scanalyzer\Scanners", false);
+            using (new StandIn("Feature", 55))
+            {
+                Ui.Run(() =>
+                {
+                    MasterMDI mdi = App.Start();
+                    StandIn.Connect(mdi);
+                    Assert.False(App.Menu(mdi, "manageFeatureKeyToolStripMenuItem").Available);
+                    mdi.Scanner = null;
+
+                    using (DataSaver scanners = new DataSaver("Scanners"))
+                    using (DataSaver type = scanners.GetSub("9800i"))
+                    using (DataSaver keys = type.GetSub("FeatureKey"))
+                    {
+                        keys.SetString("Scale Support", "0002,A1");
+                        keys.SetString("Long Range", "0004,B2");
+                    }
+                    StandIn.Connect(mdi);
+                    Assert.True(((BasicFRSScanner)mdi.Scanner).HasFeatureKeys());
+                    Assert.True(App.Menu(mdi, "manageFeatureKeyToolStripMenuItem").Available);
+
+                    using (Ui.CloseDialogs(form =>
+                    {
+                        Scanalyzer.DialogBoxes.FeatureKey key = form as Scanalyzer.DialogBoxes.FeatureKey;
+                        if (key == null)
+                        {
+                            return false;
+                        }
+                        CheckedListBox list = App.Field<CheckedListBox>(key, "FeatureList");
+                        Assert.Equal(2, list.Items.Count);
+                        Assert.Empty(list.CheckedItems);
+                        list.SetItemChecked(list.Items.IndexOf("Scale Support"), true);
+                        App.Field<Button>(key, "ApplyButton").PerformClick();
+                        return true;
+                    }))
+                    {
+                        App.Call(mdi, "manageFeatureKeyToolStripMenuItem_Click", null, EventArgs.Empty);
+                    }
+                    Assert.Equal(0x0003, ((BasicFRSScanner)mdi.Scanner).GetFeatureKey());
+                    mdi.Scanner.DoDisconnect(false);
+                    mdi.Scanner = null;
+                    App.Exit(mdi);
+                });
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\VELRARA\Scanalyzer\Scanners", false);
+        }
+
+        [Fact]
         public void LoggingWindowAndEventReport()
         {
             Ui.Run(() =>
