@@ -146,7 +146,16 @@ namespace Scanalyzer.Tests
                     }
                     done.Set();
                 });
-                done.WaitOne();
+                // A dialog that no test expected would hold the thread: close what is open and
+                // fail the test instead of hanging the run.
+                if (!done.WaitOne(TimeSpan.FromMinutes(2)))
+                {
+                    using (CloseDialogs())
+                    {
+                        done.WaitOne(TimeSpan.FromSeconds(30));
+                    }
+                    throw new TimeoutException("The test did not finish; its open dialogs were closed.");
+                }
             }
             if (error != null)
             {
