@@ -41,6 +41,20 @@ namespace Scanalyzer.Tests
             return Field<ToolStripStatusLabel>(mdi, "toolStripStatusLabel").Text;
         }
 
+        /// <summary>
+        /// Answers SelectScannerConfig with the type and its newest version; false for other forms.
+        /// </summary>
+        public static bool SelectType(Form form, string type)
+        {
+            if (!(form is SelectScannerConfig))
+            {
+                return false;
+            }
+            Field<ComboBox>(form, "TypeBox").SelectedItem = type;
+            Field<Button>(form, "OkButton").PerformClick();
+            return true;
+        }
+
         public static ToolStripMenuItem Menu(MasterMDI mdi, string name)
         {
             return Field<ToolStripMenuItem>(mdi, name);

@@ -54,11 +54,8 @@ namespace Scanalyzer.Tests
                 MasterMDI mdi = App.Start();
                 using (Ui.CloseDialogs(form =>
                 {
-                    SelectScannerConfig select = form as SelectScannerConfig;
-                    if (select != null)
+                    if (App.SelectType(form, "8300"))
                     {
-                        App.Field<ComboBox>(select, "TypeBox").SelectedItem = "8300";
-                        App.Field<Button>(select, "OkButton").PerformClick();
                         return true;
                     }
                     if (form is ChangeCurrentInterface)

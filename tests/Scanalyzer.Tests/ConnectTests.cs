@@ -26,12 +26,20 @@ namespace Scanalyzer.Tests
         }
 
         /// <summary>
-        /// Connects from the File menu and returns the information rows the Quick Manager shows.
+        /// Connects from the File menu and returns the Quick Manager's information rows.
         /// </summary>
         public static string[] Connect(MasterMDI mdi)
         {
             mdi.connectToScannerToolStripMenuItem_Click(null, EventArgs.Empty);
             Ui.Pump();
+            return Rows(mdi);
+        }
+
+        /// <summary>
+        /// The information rows the Quick Manager shows.
+        /// </summary>
+        public static string[] Rows(MasterMDI mdi)
+        {
             QuickManager qm = mdi.MdiChildren.OfType<QuickManager>().Single();
             return App.Field<ListBox>(qm, "ScannerInformation").Items.Cast<string>().ToArray();
         }
@@ -83,7 +91,7 @@ namespace Scanalyzer.Tests
                     }
                     Assert.Equal(other, mdi.Scanner.GetCurrentInterface().InterfaceName);
                     Ui.Pump();
-                    rows = App.Field<ListBox>(mdi.MdiChildren.OfType<QuickManager>().Single(), "ScannerInformation").Items.Cast<string>().ToArray();
+                    rows = StandIn.Rows(mdi);
                     Assert.Equal(other, StandIn.Row(rows, "Interface"));
 
                     using (Ui.CloseDialogs(form => { form.DialogResult = DialogResult.No; form.Close(); return true; }))

@@ -48,13 +48,7 @@ namespace Scanalyzer.Tests
                     }
                     return true;
                 }
-                if (form is SelectScannerConfig)
-                {
-                    App.Field<ComboBox>(form, "TypeBox").SelectedItem = "8300";
-                    App.Field<Button>(form, "OkButton").PerformClick();
-                    return true;
-                }
-                return false;
+                return App.SelectType(form, "8300");
             };
         }
 
