@@ -37,6 +37,7 @@ namespace Scanalyzer
                     CheckBox box = new CheckBox();
                     box.Name = name;
                     box.Text = name;
+                    box.AutoSize = true;
                     box.Checked = ds.GetBool(name, name.StartsWith("Update") || name.StartsWith("Upgrade"));
                     SettingsTable.Controls.Add(box);
                     SettingsTable.SetColumnSpan(box, 2);

@@ -71,6 +71,12 @@ namespace Scanalyzer.Tests
                 using (ScanalyzerConfiguration config = new ScanalyzerConfiguration())
                 {
                     config.Show();
+                    foreach (string flag in new[] { "UpdateDatabase", "UpgradeVersion" })
+                    {
+                        Control check = config.Controls.Find(flag, true).Single();
+                        // The text stands beside a 13-pixel box and its gap.
+                        Assert.True(check.Width >= TextRenderer.MeasureText(check.Text, check.Font).Width + 16, flag + " is cut off.");
+                    }
                     Control box = config.Controls.Find("ResetScannerTimeout", true).Single();
                     Button save = App.Field<Button>(config, "SaveButton");
 
