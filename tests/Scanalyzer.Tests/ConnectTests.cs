@@ -105,10 +105,15 @@ namespace Scanalyzer.Tests
             }
         }
 
+        /// <summary>
+        /// A default user's file holds the active settings committed to user; an advanced user's
+        /// 8300 reads its factory area and commits to factory.
+        /// </summary>
         [Theory]
-        [InlineData(42)]
-        [InlineData(55)]
-        public void CreatesAConfigFileFromTheScanner(int type)
+        [InlineData(42, false)]
+        [InlineData(55, false)]
+        [InlineData(42, true)]
+        public void CreatesAConfigFileFromTheScanner(int type, bool advanced)
         {
             string tex = Path.Combine(Setup.Work, "FromScanner" + type + ".tex");
             File.Delete(tex);
@@ -116,7 +121,7 @@ namespace Scanalyzer.Tests
             {
                 Ui.Run(() =>
                 {
-                    MasterMDI.AdvancedUser = true;
+                    MasterMDI.AdvancedUser = advanced;
                     try
                     {
                         MasterMDI mdi = App.Start();
@@ -142,6 +147,7 @@ namespace Scanalyzer.Tests
             Assert.StartsWith("ID CONFIG,CFromScann,CFromScann,", lines[2]);
             Assert.Contains(lines, l => l.StartsWith("001008"));
             Assert.DoesNotContain(lines, l => l.StartsWith("001005"));
+            Assert.Equal(advanced, lines.Any(l => l.StartsWith("7FFE01")));
         }
 
         [Fact]
