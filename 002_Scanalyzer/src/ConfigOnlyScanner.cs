@@ -124,16 +124,16 @@ namespace Scanalyzer
 
         /// <summary>
         /// Clears the shared ScannerFiles and the static LastScannerInformation, so this object and
-        /// anything else holding the same ScannerFiles can't be used afterwards. Picture is
-        /// disposed without a null check.
+        /// anything else holding the same ScannerFiles can't be used afterwards. A second call
+        /// finds them cleared.
         /// </summary>
         public void Dispose()
         {
-            _ScannerDetails.Picture.Dispose();
+            _ScannerDetails.Picture?.Dispose();
             _ScannerDetails.Picture = null;
             _ScannerDetails.ScannerConfiguration = null;
             _ScannerDetails.ScannerSelect = null;
-            _ScannerDetails.EVTFile.Clear();
+            _ScannerDetails.EVTFile?.Clear();
             _ScannerDetails.EVTFile = null;
 
             ScannerIdentifier.LastScannerInformation = null;

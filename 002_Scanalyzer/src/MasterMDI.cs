@@ -477,8 +477,13 @@ namespace Scanalyzer
                 {
                     // Goes through the setter, so the menus switch to the "set but not connected"
                     // state. The empty scanner stays set even if the interface dialog below is
-                    // cancelled.
-                    Scanner = StaticFactory.CreateEmptyScanner();
+                    // cancelled; without a type and version chosen nothing changes.
+                    ScannerAbstraction empty = StaticFactory.CreateEmptyScanner();
+                    if (empty == null)
+                    {
+                        return;
+                    }
+                    Scanner = empty;
 
                     var changeInterface = new ChangeCurrentInterface();
                     changeInterface.Location = DefaultPoint;

@@ -5,8 +5,7 @@ namespace Scanalyzer
 {
     /// <summary>
     /// Picks a scanner type, a database version for it and the scale option where the type can
-    /// have one. When a caller has set Type_String and Version_String, ShowDialog uses them
-    /// without showing.
+    /// have one.
     /// </summary>
     public partial class SelectScannerConfig : Form
     {
@@ -27,21 +26,6 @@ namespace Scanalyzer
         public string Version_String { get; set; }
 
         public bool DoesScannerHaveScale { get; set; }
-
-        public new DialogResult ShowDialog()
-        {
-            return ShowDialog(null);
-        }
-
-        public new DialogResult ShowDialog(IWin32Window owner)
-        {
-            if (Type_String != null && Version_String != null)
-            {
-                DialogResult = DialogResult.OK;
-                return DialogResult.OK;
-            }
-            return base.ShowDialog(owner);
-        }
 
         private void TypeBox_SelectedIndexChanged(object sender, EventArgs e)
         {

@@ -52,6 +52,20 @@ namespace Scanalyzer.Tests
             Ui.Run(() =>
             {
                 MasterMDI mdi = App.Start();
+                // Closing the type dialog without a choice leaves the program as it was.
+                using (Ui.CloseDialogs(form =>
+                {
+                    form.DialogResult = form is SelectScannerConfig ? DialogResult.Cancel : DialogResult.Yes;
+                    form.Close();
+                    return true;
+                }))
+                {
+                    mdi.manageConfigurationToolStripMenuItem_Click(null, EventArgs.Empty);
+                }
+                Assert.Null(mdi.Scanner);
+                Assert.Empty(mdi.MdiChildren.OfType<ConfigManager>());
+                Assert.EndsWith("  ->  Not Connected.", App.Status(mdi));
+
                 using (Ui.CloseDialogs(form =>
                 {
                     if (App.SelectType(form, "8300"))
@@ -123,7 +137,13 @@ namespace Scanalyzer.Tests
                 Assert.True(((CellContainer)row.Cells[2].Tag).Difference);
                 Assert.False(((CellContainer)row.Cells[2].Tag).Edited);
 
-                mdi.Scanner = null;
+                // Disconnect without a reset disposes the offline scanner, then clears it.
+                using (Ui.CloseDialogs(form => { form.DialogResult = DialogResult.No; form.Close(); return true; }))
+                {
+                    mdi.connectToScannerToolStripMenuItem_Click(null, EventArgs.Empty);
+                }
+                Assert.Null(mdi.Scanner);
+                Assert.Equal("Connect To &Scanner", App.Menu(mdi, "connectToScannerToolStripMenuItem").Text);
                 App.Exit(mdi);
             });
         }
