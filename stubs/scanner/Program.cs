@@ -56,7 +56,16 @@ namespace ScannerStandIn
             byte[] frame;
             while ((frame = scanner.ReadFrame()) != null)
             {
-                byte[] reply = scanner.Answer(frame);
+                byte[] reply;
+                try
+                {
+                    reply = scanner.Answer(frame);
+                }
+                catch (IndexOutOfRangeException)
+                {
+                    // A command too short for what it reads is one it cannot answer.
+                    reply = Single(NAK);
+                }
                 Trace.WriteLine("{0} -> {1}", BitConverter.ToString(frame), BitConverter.ToString(reply));
                 Output.Write(reply, 0, reply.Length);
                 Output.Flush();
@@ -368,17 +377,22 @@ namespace ScannerStandIn
             }
             if (tag >= 0x7FF0 && tag != 0x7FF8)
             {
-                // Configuration file control items: 7FFB selects an interface and restores its
-                // block from the defaults, 7FFE commits the current configuration.
+                // Configuration file control items: 7FFB and 7FFC select an interface and restore
+                // its block from the master defaults or the factory settings; 7FFD saves the
+                // current interface's block to user, 7FFE commits it to factory, 7FFF to both.
                 ushort inf = value.Length > 0 ? value[value.Length - 1] : (ushort)0;
-                if (tag == 0x7FFB && Interfaces.Contains(inf))
+                if ((tag == 0x7FFB || tag == 0x7FFC) && Interfaces.Contains(inf))
                 {
                     CurrentInterface = inf;
-                    Current[BlockOf[inf]] = Copy(Defaults)[BlockOf[inf]];
+                    Current[BlockOf[inf]] = Copy(tag == 0x7FFB ? Defaults : Factory)[BlockOf[inf]];
                 }
-                if (tag == 0x7FFE)
+                if (tag == 0x7FFD || tag == 0x7FFF)
                 {
-                    User = Copy(Current);
+                    User[BlockOf[CurrentInterface]] = Copy(Current)[BlockOf[CurrentInterface]];
+                }
+                if (tag == 0x7FFE || tag == 0x7FFF)
+                {
+                    Factory[BlockOf[CurrentInterface]] = Copy(Current)[BlockOf[CurrentInterface]];
                 }
                 return Single(ACK);
             }

@@ -56,7 +56,7 @@ namespace Scanalyzer.Tests
         public void UpdatesFirmwareAndConfigurationThroughTheBootloader()
         {
             string tex = Path.Combine(Setup.Work, "download.tex");
-            File.WriteAllLines(tex, new[] { "CF0X 0070", "&", SupportFunctions.HexStringAddChecksum("7FFB01"), SupportFunctions.HexStringAddChecksum("001009"), SupportFunctions.HexStringAddChecksum("7FFE01"), "$" });
+            File.WriteAllLines(tex, new[] { "CF0X 0070", "&", SupportFunctions.HexStringAddChecksum("7FFB01"), SupportFunctions.HexStringAddChecksum("001009"), SupportFunctions.HexStringAddChecksum("7FFD01"), "$" });
             using (StandIn standIn = new StandIn("Boot", 42))
             {
                 Ui.Run(() =>
