@@ -11,6 +11,7 @@ namespace Scanalyzer
 		public RunFunction thisFunction;
 
 		LoadingForm newLoading;
+		System.Exception Error = null;
 
 		public BackgroundLoading(RunFunction newFunction)
 		{
@@ -38,10 +39,16 @@ namespace Scanalyzer
 			newLoading.ShowDialog(MasterMDI.GetMasterMDI);
 
 			MasterMDI.BringFront();
+
+			// What the function threw is handed on to the caller, so it does not carry on as if
+			// loading had succeeded.
+			if (Error != null)
+				throw new System.Reflection.TargetInvocationException(Error);
 		}
 
 		void Bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			Error = e.Error;
 			newLoading.Hide();
 			MasterMDI.BringFront();
 		}

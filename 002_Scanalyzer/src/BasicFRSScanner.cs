@@ -86,6 +86,9 @@ namespace Scanalyzer
         {
             
             InterfaceDescriptor id = GetCurrentInterface();
+            // A failed interface read is reported as null, as GetCurrentInterface reports it.
+            if (id == null)
+                return null;
 
             ConfigurationContainer cc = _ScannerDetails.ScannerConfiguration.GetDefaultConfiguration();
 
@@ -99,6 +102,9 @@ namespace Scanalyzer
         {
 
             InterfaceDescriptor id = GetCurrentInterface();
+            // A failed interface read is reported as null, as GetCurrentInterface reports it.
+            if (id == null)
+                return null;
             
             ConfigurationContainer cc = _ScannerDetails.ScannerConfiguration.GetMasterConfiguration();
 
@@ -603,6 +609,8 @@ namespace Scanalyzer
         private ConfigurationContainer ReadConfig()
         {
             InterfaceDescriptor id = GetCurrentInterface();
+            if (id == null)
+                return null;
             string readConfigText = "ReadConfig : " + id.InterfaceName;
 
             ConfigurationContainer cc = ConfigManager.GetBlankConfiguration("Active " + ConfigManager.Product + " " + id.InterfaceName );
@@ -636,7 +644,7 @@ namespace Scanalyzer
             {
 
                 // A null DataBytes means no block arrived; the whole read is abandoned and null is
-                // returned, which callers do not check.
+                // returned.
                 if (bm.DataBytes == null)
                 {
                     LoadingScreen.SetInformationText("FAILED :" + readConfigText);
@@ -1179,7 +1187,7 @@ namespace Scanalyzer
             ByteMessage eventBM = new ByteMessage(mem);
 
             // The byte index wraps after 255, so the loop relies on the scanner flagging
-            // LastRecord; the send result is not checked.
+            // LastRecord, or ends on a failed send.
             byte index = 0;
 
             bool loopCondition = false;
@@ -1195,7 +1203,11 @@ namespace Scanalyzer
             {
 
                 GetEventLog gel = new GetEventLog(index++);
-                SendCommandResponse(gel, eventBM);
+                if (!SendCommandResponse(gel, eventBM))
+                {
+                    events.Add("Failed to retrieve further events.");
+                    break;
+                }
 
                 GetEventLogResponse gelr = new GetEventLogResponse(eventBM);
 
@@ -1236,9 +1248,9 @@ namespace Scanalyzer
 
                         events.Add(String.Format(formatstring, TypeOfCode, Module, ModuleCode, EventData, AdditionalEventData, Hours, EventCount));
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-
+                        Log.Error(e);
                     }
                 }
             } while (!loopCondition);
@@ -1472,6 +1484,8 @@ namespace Scanalyzer
         private void InternalGetAllConfig()
         {
             InterfaceDescriptor id = this.GetCurrentInterface();
+            if (id == null)
+                return;
 
             ConfigurationContainer basicTags = GetDefaultConfig();
 
@@ -1483,6 +1497,10 @@ namespace Scanalyzer
             LoadingScreen.SetInformationText("Saving Current Configuration...");
             Thread.Sleep(100);
             ActiveConfigValue = ReadConfig();
+            // ReadConfig has already reported a failed read; the full read stops there and the
+            // active configuration stays null.
+            if (ActiveConfigValue == null)
+                return;
             // Marked User so that writing it back also copies it to user storage.
             ActiveConfigValue.User = true;
 
@@ -1829,6 +1847,8 @@ namespace Scanalyzer
                         }
                         Negative = false;
                         Positive = true;
+                        // The link is live again, so a later DoDisconnect exits or resets it.
+                        this.ResetSent = false;
                     }
                 }
                 catch (Exception)

@@ -39,6 +39,7 @@ namespace Scanalyzer
         Boolean ConfigurationFinished = false;
         InterfaceParameters IfParams = null;
         Boolean EnterBootloaderMode = true;
+        Boolean Success = true;
 
         #endregion
 
@@ -171,6 +172,7 @@ namespace Scanalyzer
             #endregion
 
             Start = DateTime.Now;
+            Success = true;
         }
 
         private void FinishUpdate()
@@ -195,6 +197,12 @@ namespace Scanalyzer
                 if (true == ApplicationRadio.Checked)
                 {
                     ConfigurationSelect.Enabled = false;
+                }
+
+                if (!Success)
+                {
+                    MessageBox.Show("The scanner did not accept the update.", "Firmware Update Failed.");
+                    return;
                 }
 
                 Finish = DateTime.Now;
@@ -330,7 +338,13 @@ namespace Scanalyzer
             }
 
             FirmwareRecords = FileLoader.GetFirmwareFile(IfParams, ApplicationText.Text);
-            if (null == FirmwareRecords) return false;
+            if (null == FirmwareRecords)
+            {
+                // The scanner is already in the bootloader: it is reset out of it before the
+                // caller drops it.
+                _Scanner.DoDisconnect(true);
+                return false;
+            }
 
             // One expected ACK per record, in the same order, so both lists keep the same length.
             FirmwareRecordsResponses = new List<ByteMessage>();
@@ -436,12 +450,15 @@ namespace Scanalyzer
                     FRSUnit.EraseBlocks(IfParams);
                 }
 
-                // The scanner stays in bootloader mode after the firmware so the configuration
-                // download can follow without re-entering it.
-                Boolean Success = _Scanner.DownloadSyncCmdResponse(FirmwareRecords, FirmwareRecordsResponses, EnterBootloaderMode, ignore_errors:false);
+                // The scanner is in bootloader mode, so the reset after the firmware is the
+                // bootloader's, which takes it out; the configuration download follows on the test
+                // port.
+                Success = _Scanner.DownloadSyncCmdResponse(FirmwareRecords, FirmwareRecordsResponses, EnterBootloaderMode, ignore_errors:false);
 
-                // Ends the polling loop in UpdateFirmwareBar.
+                // Ends the polling loop in UpdateFirmwareBar; it has stopped before the
+                // configuration bar opens the same named semaphore.
                 FirmwareFinished = true;
+                thd.Join();
             }
 
             #endregion
@@ -457,7 +474,7 @@ namespace Scanalyzer
 
                 // Configuration does not enter bootloader mode but does exit it when done, which
                 // ends the session after the last part.
-                Boolean Success = _Scanner.DownloadSyncCmdResponse(ConfigurationRecords, ConfigurationRecordsResponses, false, true);
+                Success &= _Scanner.DownloadSyncCmdResponse(ConfigurationRecords, ConfigurationRecordsResponses, false, true);
 
                 ConfigurationFinished = true;
             }

@@ -26,12 +26,12 @@ namespace Scanalyzer
         {
             _log = new Logger(this);
             // The archive path is remembered under "FileBase"/"CEZ"; the dialog only appears while
-            // that setting is empty, and a cancelled dialog leaves cez empty, which Load_File
-            // rejects.
+            // that setting is empty or names no file, and a cancelled dialog leaves cez empty or
+            // missing, which Load_File rejects.
             using (DataSaver ds = new DataSaver("FileBase"))
             {
                 string cez = ds.GetString("CEZ", "");
-                if (cez.CompareTo("") == 0)
+                if (cez.CompareTo("") == 0 || !File.Exists(cez))
                 {
                     using (OpenFileDialog file_dialog = new OpenFileDialog())
                     {
@@ -123,9 +123,9 @@ namespace Scanalyzer
         }
 
         /// <summary>
-        /// An exact name wins only if it is met before any partial match; otherwise the first entry
-        /// whose name contains the text, ignoring case, is returned, so short search strings can
-        /// pick an unexpected file. Returns null when nothing matches.
+        /// An exact name wins; otherwise the first entry whose name contains the text, ignoring
+        /// case, is returned, so short search strings can pick an unexpected file. Returns null
+        /// when nothing matches.
         /// </summary>
         public Stream GetFile(string file_name)
         {
@@ -140,10 +140,9 @@ namespace Scanalyzer
                         zfile = entry;
                         break;
                     }
-                    else if (entry.Name.ToUpper().Contains(file_name.ToUpper()))
+                    else if (zfile == null && entry.Name.ToUpper().Contains(file_name.ToUpper()))
                     {
                         zfile = entry;
-                        break;
                     }
                 }
             }
@@ -237,6 +236,7 @@ namespace Scanalyzer
                 string org_ps_serach = "unknown.jpg";
                 picture_stream = GetFile(org_ps_serach);
                 _log.Event("Loading Image File: {0}, instead of Image File: {1} ", org_ps_serach, picture_search);
+                picture_search = org_ps_serach;
             }
 
             string event_search = "";
@@ -255,8 +255,8 @@ namespace Scanalyzer
                 }
             }
 
-            // Runs when si is null or the versioned event file is missing. Files starting with the
-            // model folder plus "DR", or with "6", are preferred over other evt files.
+            // Runs when si is null or the versioned event file is missing. Files in the model
+            // folder starting with "DR" or "6" are preferred over other evt files.
             if (event_stream == null)
             {
                 List<string> evts = GetFilesByType(scanner_type, ".evt");
@@ -264,7 +264,7 @@ namespace Scanalyzer
                 string check = scannerName + @"/DR";
                 foreach(string s in evts)
                 {
-                    if (s.StartsWith(check) || s.StartsWith(@"6"))
+                    if (s.StartsWith(check) || s.StartsWith(scannerName + @"/6"))
                     {
                         dateevt.Add(s);
                     }
@@ -287,11 +287,14 @@ namespace Scanalyzer
                 _log.Log("Loading EVT File: {0}", event_search);
             }
 
-            // All three streams must be non-null here; the Bitmap reads picture_stream before it
-            // is closed, so keep this order.
+            // All three streams must be non-null here. The picture is copied out of the bitmap
+            // read from picture_stream, since a bitmap needs its stream for as long as it lives.
             sf.ScannerConfiguration = new ConfigurationItemManager(xml_stream, xml_search, ssc);
             sf.EVTFile = new INIClass(event_stream);
-            sf.Picture = new Bitmap(picture_stream);
+            using (Bitmap loaded = new Bitmap(picture_stream))
+            {
+                sf.Picture = new Bitmap(loaded);
+            }
 
             xml_stream.Close();
             event_stream.Close();
@@ -361,9 +364,10 @@ namespace Scanalyzer
             else
             {
                 MessageBox.Show(@"INVALID CEZ FILE.", f);
-                // Application.Exit does not stop this method, so execution continues into the try
-                // with a null stream and the catch runs as well.
+                // Application.Exit does not stop this method, so it ends here with the error
+                // rather than going on without an archive.
                 Application.Exit();
+                throw new InvalidDataException("INVALID CEZ FILE: " + f);
             }
 
             try
@@ -386,6 +390,7 @@ namespace Scanalyzer
             {
                 MessageBox.Show("CEZ File is invalid.");
                 Application.Exit();
+                throw;
             }
         }
 

@@ -178,7 +178,7 @@ namespace Scanalyzer
             ret.Add("# Master file: " + ConfigMaster.ConfigFileName);
             ret.Add("#");
             ret.Add("#-------< System Interface >-------------------------------");
-            ret.Add(FormatLine(Restore + ((ushort)0x4640).ToString("X4"), "INTERFACE TYPE: System"));
+            ret.Add(FormatLine(SupportFunctions.HexStringAddChecksum(Restore + ((ushort)0x4640).ToString("X4")), "INTERFACE TYPE: System"));
 
             // The configuration ID is always 10 characters: shorter IDs are padded with spaces and
             // longer ones cut. For example, "ABC" becomes "ABC" plus 7 spaces.
@@ -266,8 +266,8 @@ namespace Scanalyzer
                         }
                         break;
                     case "Range":
-                        ret = SupportFunctions.ByteArrayToIntString(tc.Value);
-                        break;
+                        // Decimal text keeps its zeros.
+                        return SupportFunctions.ByteArrayToIntString(tc.Value);
                     default:
                         ret = SupportFunctions.ByteArraytoHexString(tc.Value);
                         break;
@@ -275,8 +275,8 @@ namespace Scanalyzer
 
             }
 
-            // Leading and trailing "00" pairs are removed from the shown text. For example,
-            // "000A00" shows as "0A", and a value of all zeros shows as empty.
+            // Leading and trailing "00" pairs are removed from the shown hex or name text. For
+            // example, "000A00" shows as "0A", and a value of all zeros shows as empty.
             while (ret.StartsWith("00"))
                 ret = ret.Substring(2);
             while (ret.EndsWith("00"))

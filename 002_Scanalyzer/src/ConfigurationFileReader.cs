@@ -52,9 +52,8 @@ namespace Scanalyzer
         {
             if (file.Contains("\\"))
             {
-                // The name keeps the leading backslash, because Substring starts at the separator
-                // itself.
-                FileConfig.ConfigurationName = file.Substring(file.LastIndexOf("\\"));
+                // The name starts after the last separator.
+                FileConfig.ConfigurationName = file.Substring(file.LastIndexOf("\\") + 1);
             }
             else
             {
@@ -69,7 +68,9 @@ namespace Scanalyzer
             foreach (string sorig in allLines)
             {
                 string line = sorig;
-                if (line.StartsWith("#"))
+                // Comment lines are skipped among the commands; in the header the "# ~" notes are
+                // read below.
+                if (line.StartsWith("#") && StartActions)
                 {
                     continue;
                 }
@@ -154,7 +155,7 @@ namespace Scanalyzer
                     // The interface is switched only if TranslateInterface maps it to something
                     // other than zero; otherwise the tags that follow go to the interface that was
                     // current before.
-                    nextInterface = SupportFunctions.HexStringToByte(bytes);
+                    nextInterface = SupportFunctions.HexStringToShort(bytes);
                     if (FileConfig.ConfigMaster.TranslateInterface(nextInterface) != 0)
                     {
                         FileConfig.CurrentInterface = nextInterface;

@@ -175,9 +175,9 @@ namespace Scanalyzer
 
             /// Sanity check. Okay to pad with \n because it is quite common
             /// after saving and alt-tabbing from a decent text editor to have \r\r, or even \n\n in the file
-            int length = sb.Length % 4;
-            // Appends sb.Length % 4 LF characters, which does not always reach a multiple of 4;
-            // e.g. 10 chars gets 2 more to make 12, but 11 chars gets 3 more to make 14.
+            int length = (4 - sb.Length % 4) % 4;
+            // Appends LF characters up to the next multiple of 4; e.g. 10 chars gets 2 more to
+            // make 12, and 11 chars gets 1 more.
             for (int i = 0; i < length; i++)
             {
                 sb.Append('\n');

@@ -78,20 +78,15 @@ namespace Scanalyzer
         }
 
         /// <summary>
-        /// The packet's buffer, size field and OVERLAPPED must stay alive and untouched until
-        /// FinishRead returns, because the OS writes into them after this call returns.
+        /// The packet's buffer and OVERLAPPED must stay alive and untouched until FinishRead
+        /// returns, because the OS writes into them after this call returns. The buffer is pinned
+        /// for the packet's life, and the count is left to FinishRead, as overlapped I/O asks.
         /// </summary>
         public virtual unsafe bool StartRead(ref BytePacket bp)
         {
             bool ReadOK = false;
-            fixed (byte* Buff = bp._Bytes)
-            {
-                fixed (int* FinishedSize = &bp._FinishedSize)
-                {
-                    ReadOK = System_Calls.ReadFile(handle, Buff, bp._Size, FinishedSize,
-                        ref bp.OLP);
-                }
-            }
+            ReadOK = System_Calls.ReadFile(handle, (byte*)bp.Pinned.AddrOfPinnedObject(), bp._Size, null,
+                ref bp.OLP);
 
             if (false == ReadOK)
             {
@@ -120,14 +115,8 @@ namespace Scanalyzer
         {
             bool WriteOK = false;
 
-            fixed (byte* Buff = bp._Bytes)
-            {
-                fixed (int* FinishedSize = &bp._FinishedSize)
-                {
-                    WriteOK = System_Calls.WriteFile(handle, Buff, bp._Size, FinishedSize,
-                        ref bp.OLP);
-                }
-            }
+            WriteOK = System_Calls.WriteFile(handle, (byte*)bp.Pinned.AddrOfPinnedObject(), bp._Size, null,
+                ref bp.OLP);
             if (false == WriteOK)
             {
                 int Win32Error = Marshal.GetLastWin32Error();
@@ -212,12 +201,17 @@ namespace Scanalyzer
         public int _Size = 0;
         public int _FinishedSize = 0;
         public System.Threading.NativeOverlapped OLP = new System.Threading.NativeOverlapped();
+        /// <summary>
+        /// Keeps _Bytes in place while an overlapped transfer may write into it.
+        /// </summary>
+        public GCHandle Pinned;
         public BytePacket()
         {
             // Manual-reset, initially unsignalled event so GetOverlappedResult can wait on this
             // packet's completion.
             OLP.EventHandle = (IntPtr)System_Calls.CreateEvent(IntPtr.Zero, true, false, null);
             _Bytes = new byte[MAX_READ_WRITE];
+            Pinned = GCHandle.Alloc(_Bytes, GCHandleType.Pinned);
             _Size = 0;
             Clear();
         }
@@ -225,6 +219,7 @@ namespace Scanalyzer
         {
             System_Calls.CloseHandle((IntPtr)OLP.EventHandle);
             Clear();
+            Pinned.Free();
             _Bytes = null;
             _Size = 0;
             _FinishedSize = 0;

@@ -16,6 +16,7 @@ namespace Scanalyzer
         /// </summary>
         private ushort TagID; 
         private ushort InterfaceID;
+        private ToolTip tt = null;
 
         public delegate void UpdateTag(TagContainer tc, ushort inf);
 
@@ -251,7 +252,12 @@ namespace Scanalyzer
                 }
 
                 e.Cancel = true;
-                ToolTip tt = new ToolTip();
+                // One tip per editor, made on the first invalid value and released with it.
+                if (tt == null)
+                {
+                    components = components ?? new Container();
+                    tt = new ToolTip(components);
+                }
                 tt.IsBalloon = true;
                 IWin32Window show_tt = this;
                 if (this.TagEditText.Visible == true)

@@ -71,8 +71,9 @@ namespace Scanalyzer
                         // are used in turn.
                         ds.SetInt("CurrentLog", ++CurrentLog % LogCount);
                         // The whole path is upper-cased and every ".LOG" gets the index slot, so
-                        // "C:\logs\scan.log" with index 3 becomes "C:\LOGS\SCAN3.LOG".
-                        logFile = logFile.ToUpper().Replace(".LOG", "{0}.LOG");
+                        // "C:\logs\scan.log" with index 3 becomes "C:\LOGS\SCAN3.LOG". Braces in the
+                        // path are doubled so that only the slot is formatted.
+                        logFile = logFile.ToUpper().Replace("{", "{{").Replace("}", "}}").Replace(".LOG", "{0}.LOG");
                         logFile = string.Format(logFile, CurrentLog);
 
                         string dir_base = Path.GetDirectoryName(logFile);
@@ -155,8 +156,15 @@ namespace Scanalyzer
                 Full_Log.AppendLine(Entry);
             }
 
-            LogFileWriter.WriteLine(Entry);
-            LogFileWriter.Flush();
+            // Under the lock Load and Unload take; after Unload the entry is kept in memory only.
+            lock (this)
+            {
+                if (LogFileWriter != null)
+                {
+                    LogFileWriter.WriteLine(Entry);
+                    LogFileWriter.Flush();
+                }
+            }
             if (LogUpdated_Event != null)
             {
                 LogUpdated_Event();
@@ -207,8 +215,8 @@ namespace Scanalyzer
 
         public void Dispose()
         {
-            LogFileWriter.Flush();
-            LogFileWriter.Close();
+            LogFileWriter?.Flush();
+            LogFileWriter?.Close();
         }
 
         public void Clear()

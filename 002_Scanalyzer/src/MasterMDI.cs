@@ -382,6 +382,7 @@ namespace Scanalyzer
                 // only while a scanner is set.
                 Scanner.SetCurrentInterface(changeInterface.ChangeToInterface);
             }
+            changeInterface.Dispose();
 
             UpdateConnectionStatus(); 
         }
@@ -494,6 +495,7 @@ namespace Scanalyzer
                     {
                         Scanner.SetCurrentInterface(changeInterface.ChangeToInterface);
                     }
+                    changeInterface.Dispose();
                 }
                 else
                 {
@@ -515,6 +517,7 @@ namespace Scanalyzer
             ScanalyzerConfiguration config = new ScanalyzerConfiguration();
             config.Location = DefaultPoint;
             config.ShowDialog();
+            config.Dispose();
         }
         #endregion
         #region Timeouts
@@ -642,6 +645,7 @@ namespace Scanalyzer
             var dialog = new ComPortDialog();
             dialog.SetComPortOnly(Scanalyzer.Base_Generics.SecurityHandler.IsSecure);
             dialog.ShowDialog();
+            dialog.Dispose();
             UpdateConnectionStatus();
         }
         #endregion
@@ -694,6 +698,7 @@ namespace Scanalyzer
             // Uses the last identified scanner type, not the Scanner property.
             Scanalyzer.DialogBoxes.FeatureKey key = new DialogBoxes.FeatureKey(Scanalyzer.ScannerIdentifier.LastScannerInformation.ScannerType);
             key.ShowDialog();
+            key.Dispose();
         }
         /// <summary>
         /// Posts a message to the status window.
@@ -775,6 +780,7 @@ namespace Scanalyzer
             {
                 
             }
+            doc.Dispose();
         }
     }
 }

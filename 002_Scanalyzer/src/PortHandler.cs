@@ -211,6 +211,8 @@ namespace Scanalyzer
 		            Write_Buffer = new byte[send.DataBytes.Length];
 		            send.DataBytes.CopyTo(Write_Buffer,0);
 
+		            // A late completion of an earlier write that timed out is dropped first.
+		            System_Calls.ResetEvent(WriteFeedBack);
 		            System_Calls.SetEvent( WriteStart );
 
 		
@@ -225,8 +227,8 @@ namespace Scanalyzer
                         retval = false;
 		            }
 
-		            // Reset even on timeout; a late completion that arrives afterwards leaves
-		            // WriteFeedBack signalled for the next call.
+		            // Reset even on timeout; a late completion that arrives afterwards is reset
+		            // before the next write starts.
 		            System_Calls.ResetEvent(WriteFeedBack);
 
 		            System_Calls.ReleaseMutex( GlobalLock );
@@ -273,7 +275,8 @@ namespace Scanalyzer
                                 {
                                     string m = string.Format("DATA BYTES \"{0}\" ARE NOT EQUAL TO EXPECTED BYTES \"{1}\" ", msg.DataBytes[i], recieve.DataBytes[i]);
                                     Log.Error(m);
-                                    message = m;
+                                    lock (message_lock) { message = m; }
+                                    retval = false;
                                 }
                             }
                         }
@@ -281,14 +284,16 @@ namespace Scanalyzer
                         {
                             string m = @"RECIEVE DATA BYTES IS NOT EXPECTED LENGTH";
                             Log.Error(m);
-                            message = m;
+                            lock (message_lock) { message = m; }
+                            retval = false;
                         }
                     }
                     else
                     {
                         string m = @"RECIEVE DATA BYTES IS NULL";
                         Log.Error(m);
-                        message = m;
+                        lock (message_lock) { message = m; }
+                        retval = false;
                     }
 
                 }
@@ -422,6 +427,11 @@ namespace Scanalyzer
             {
                 _Port.Close();
                 _Port = null;
+            }
+
+            foreach (IntPtr h in new IntPtr[] { ReadFeedBack, WriteFeedBack, ReadStart, WriteStart, ExitEvent, DoSpecialStart, DoSpecialFinish, StartThreadEvent, GlobalLock })
+            {
+                System_Calls.CloseHandle(h);
             }
         }
     }

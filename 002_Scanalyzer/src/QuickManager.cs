@@ -50,9 +50,13 @@ namespace Scanalyzer
             if (fs != null)
             {
                 Log.Log("Loaded default image.");
-                Bitmap b1 = new Bitmap(fs);
-                // Scaled once to the picture box size at load time.
-                defaultImage = new Bitmap(b1, this.ScannerImage.Size);
+                // Scaled once to the picture box size at load time; the stream and the full-size
+                // bitmap are released after that.
+                using (fs)
+                using (Bitmap b1 = new Bitmap(fs))
+                {
+                    defaultImage = new Bitmap(b1, this.ScannerImage.Size);
+                }
             }
             UpdateConnectionStatus();
         }
@@ -105,7 +109,10 @@ namespace Scanalyzer
                     this.ExtractScannerConfig.Enabled = false;
                 }
                 Image img = sa.GetImage();
-                // Each refresh rescales the scanner picture to the box's current size.
+                // Each refresh rescales the scanner picture to the box's current size and releases
+                // the previous one (the default picture is kept).
+                if (this.ScannerImage.Image != defaultImage)
+                    this.ScannerImage.Image?.Dispose();
                 this.ScannerImage.Image = new Bitmap(img, this.ScannerImage.Size);
 
                 this.ScannerInformation.Items.Clear();

@@ -63,11 +63,13 @@ namespace Scanalyzer
 
             if ( !port.PurgeComm () ) // Clear all commands to the port.
             {
+                port.Close();
                 return null;
             }
 
             if ( !port.SetupComm() ) // Setup the comm port
             {
+                port.Close();
                 return null;
             }
 
@@ -98,9 +100,15 @@ namespace Scanalyzer
             dcb.EofChar = 0x0D;
             dcb.EvtChar = 0xFF;
             port.dcb = dcb;
+            if ( port.CommStateError != null ) // The port refused the settings.
+            {
+                port.Close();
+                return null;
+            }
 
             if ( !port.PurgeComm() ) // Clear all commands to the port.
             {
+                port.Close();
                 return null;
             }
 
@@ -108,6 +116,11 @@ namespace Scanalyzer
         }
 
         public int PassBaud { get; set; }
+
+        /// <summary>
+        /// Why the last dcb setting was refused; null when it was taken.
+        /// </summary>
+        private string CommStateError = null;
 
         /// <summary>
         /// Clears the buffers and cancels any I/O that maybe pending.
@@ -133,9 +146,10 @@ namespace Scanalyzer
             set
             {
                 bool resultGetCommState = System_Calls.SetCommState( handle, ref value );
+                CommStateError = null;
                 if ( !resultGetCommState )
                 {
-                    String retval =  GetLastErrorMessage();
+                    CommStateError =  GetLastErrorMessage();
                 }
                 
                 PassBaud = value.BaudRate;

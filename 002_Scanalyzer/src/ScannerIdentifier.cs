@@ -155,7 +155,7 @@ namespace Scanalyzer
                 {
                     // In bootloader mode only a response whose first byte is 2 counts. A parse
                     // exception is ignored, so the loop simply tries again.
-                    if (response.DataBytes[0] == 2)
+                    if (response.DataBytes.Length > 0 && response.DataBytes[0] == 2)
                     {
                         try
                         {

@@ -591,10 +591,9 @@ namespace Scanalyzer
             switch ((UInt16)sType)
             {       
                 case ScannerInformation.TOWNSHEND_1400i2D:
-                    // An earlier identification keeps the choice across later calls without asking
-                    // again. Any earlier object that is not a ScannerInformation1400i2D, even one
-                    // for a different model, resolves to 1000i2D.
-                    if (old != null)
+                    // An earlier identification as either of the two keeps the choice across later
+                    // calls without asking again; an earlier object for another model is no choice.
+                    if (old is ScannerInformation1400i2D || old is ScannerInformation1000i2D)
                     {
                         if (old.GetType() == typeof(ScannerInformation1400i2D))
                         {
@@ -609,7 +608,7 @@ namespace Scanalyzer
                     {
                         // Code 35 is shared by the 1400i2D and the 1000i2D, and nothing in the
                         // version report tells them apart. The operator is asked only when there
-                        // is no earlier identification to fall back on.
+                        // is no earlier identification of either to fall back on.
                         if (MessageBox.Show("Is the Scanner a 1400i?",
                                 "Scanner Identification", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                             retVal = new ScannerInformation1400i2D(rvr);

@@ -403,7 +403,7 @@ namespace Scanalyzer
             byte[] array;
             if ( TryHexStringToByteArray( response, out array ) )
             {
-                string tempString = HEXAsciiToString( response );
+                string tempString = new string( Array.ConvertAll( array, b => (char) b ) );
                 StringBuilder builder = new StringBuilder();
                 foreach ( char b in tempString )
                 {

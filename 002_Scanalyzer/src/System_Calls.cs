@@ -310,7 +310,10 @@ namespace Scanalyzer
                         break;
                     }
                 }
-                *lpNumberOfBytesRead = count;
+                if (lpNumberOfBytesRead != null)
+                {
+                    *lpNumberOfBytesRead = count;
+                }
                 d.Results[lpOverlapped.EventHandle] = count;
                 if (count == 0 && cancel != d.CancelCount)
                 {
@@ -342,7 +345,10 @@ namespace Scanalyzer
             {
                 return false;
             }
-            *lpNumberOfBytesWritten = data.Length;
+            if (lpNumberOfBytesWritten != null)
+            {
+                *lpNumberOfBytesWritten = data.Length;
+            }
             lock (d.Received)
             {
                 d.Results[lpOverlapped.EventHandle] = data.Length;

@@ -100,8 +100,9 @@ namespace Scanalyzer
                 {
                     sb.Append(b.ToString("X2") + " ");
                 }
-                // Drops the trailing space left by the last byte.
-                sb.Remove(sb.Length - 1, 1);
+                // Drops the trailing space left by the last byte, if there is one.
+                if (Value.Length > 0)
+                    sb.Remove(sb.Length - 1, 1);
             }
 
             return sb.ToString();

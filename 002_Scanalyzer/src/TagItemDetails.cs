@@ -274,17 +274,10 @@ namespace Scanalyzer
                     int max = Int32.Parse(TagDetails.maximum);
                     int inc = Int32.Parse(TagDetails.increment);
 
-                    bool ret_val = false;
                     // Range accepts min, min+inc, ... up to max, e.g. min 0, max 10, inc 5 accepts
-                    // 0, 5 and 10. An increment of zero or less never ends this loop.
-                    for (int i = min; i <= max; i += inc)
-                    {
-                        if (inum == i)
-                        {
-                            ret_val = true;
-                            break;
-                        }
-                    }
+                    // 0, 5 and 10. The step is checked by remainder, so a maximum near the int
+                    // maximum takes no loop; an increment of zero throws.
+                    bool ret_val = inum >= min && inum <= max && ((long)inum - min) % inc == 0;
 
                     // The default value and any listed special value are accepted even when they
                     // are outside the range.

@@ -171,7 +171,7 @@ namespace Scanalyzer
                                 {
                                     if (!Values.ContainsKey(value))
                                     {
-                                        Values.Add(name, constant);
+                                        Values.Add(value, constant);
                                     }
                                 }
                             }

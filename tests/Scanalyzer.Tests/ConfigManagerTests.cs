@@ -126,12 +126,18 @@ namespace Scanalyzer.Tests
                 {
                     App.Field<Button>(manager, "MakeFileButton").PerformClick();
                 }
-                Assert.Contains(File.ReadAllLines(tex), l => l.StartsWith("001009"));
+                List<string> lines = File.ReadAllLines(tex).ToList();
+                Assert.Contains(lines, l => l.StartsWith("001009"));
+                Assert.Contains(lines, l => l.StartsWith(SupportFunctions.HexStringAddChecksum("7FFB4640") + " "));
 
+                // A note in the header is read with the file.
+                lines.Insert(lines.IndexOf("&"), "# ~ Store 12");
+                File.WriteAllLines(tex, lines);
                 using (Ui.ChooseFile(tex))
                 {
                     App.Field<Button>(manager, "OpenButton").PerformClick();
                 }
+                Assert.Equal(new List<string> { "Store 12" }, manager.Configuration.Notes);
                 row = Row(manager, 0x0010);
                 Assert.Equal("9 {HEX: 09}", row.Cells[2].Value);
                 Assert.True(((CellContainer)row.Cells[2].Tag).Difference);

@@ -167,6 +167,8 @@ namespace Scanalyzer.Tests
                     Assert.Null(mdi.Scanner);
                     Assert.EndsWith("  ->  Not Connected.", App.Status(mdi));
                     Assert.Equal("Connect To &Scanner", App.Menu(mdi, "connectToScannerToolStripMenuItem").Text);
+                    // What a background load throws reaches the caller.
+                    Assert.Throws<System.Reflection.TargetInvocationException>(() => new BackgroundLoading(() => { throw new InvalidOperationException(); }).Start());
                     App.Exit(mdi);
                 });
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
+using System.Xml;
 using Scanalyzer.TestPortCommandsNameSpace;
 using Xunit;
 
@@ -109,18 +110,87 @@ namespace Scanalyzer.Tests
         }
 
         [Fact]
-        public void UndecryptableDatabaseIsRefused()
+        public void UnusableDatabaseIsRefusedOrAskedForAgain()
         {
             string bad = Path.Combine(Setup.Work, "bad.CEZ");
             File.WriteAllBytes(bad, new byte[64]);
+            string text = Path.Combine(Setup.Work, "database.txt");
+            File.WriteAllText(text, "not a database");
             Setup.Set("FileBase", "CEZ", bad);
             try
             {
                 Assert.ThrowsAny<CryptographicException>(() => new CEZFileManager());
+
+                // A file without the extension ends the start after the message.
+                Setup.Set("FileBase", "CEZ", text);
+                Ui.Run(() =>
+                {
+                    using (Ui dialogs = Ui.CloseDialogs())
+                    {
+                        Assert.Throws<InvalidDataException>(() => new CEZFileManager());
+                        Assert.Contains(text, dialogs.Closed);
+                    }
+                    // Lets the quit that Application.Exit posted go, as the program's own loop
+                    // would take it.
+                    Ui.Pump();
+                });
+
+                // A remembered database that has gone is asked for again.
+                Setup.Set("FileBase", "CEZ", Path.Combine(Setup.Work, "moved.CEZ"));
+                Ui.Run(() =>
+                {
+                    using (Ui.ChooseFile(Setup.Database))
+                    {
+                        Assert.Equal(new List<string> { "R0100" }, new CEZFileManager().GetFileNamesByType("8300", ".xml"));
+                    }
+                });
+                using (DataSaver ds = new DataSaver("FileBase"))
+                {
+                    Assert.Equal(Setup.Database, ds.GetString("CEZ", ""));
+                }
             }
             finally
             {
                 Setup.Set("FileBase", "CEZ", Setup.Database);
+            }
+        }
+
+        /// <summary>
+        /// A value without attributes is kept under its own key even before the name; a range
+        /// near the int maximum is checked by its step.
+        /// </summary>
+        [Fact]
+        public void RangeTagFromItsDefinition()
+        {
+            XmlReader reader = XmlReader.Create(new StringReader("<tagitem labelprog=\"3\" tagtype=\"Base\" readonly=\"0\"><value>7</value>" +
+                "<number>0020</number><name>CI_TEST_RANGE</name><productmask>65535</productmask><values type=\"Range\" size=\"4\"></values>" +
+                "<minimum>0</minimum><maximum>2147483646</maximum><increment>2</increment><default>00000000</default></tagitem>"));
+            reader.MoveToContent();
+            TagStrings ts = new TagStrings(reader, new[] { "RS232" });
+            Assert.Equal("7", ts.Values["value"]);
+
+            Dictionary<string, ushort> interfaces = new Dictionary<string, ushort> { { "RS232", 1 } };
+            TagItemDetails tid = new TagItemDetails(ts, ref interfaces);
+            System.Threading.Tasks.Task<bool> odd = System.Threading.Tasks.Task.Run(() => tid.ValidateTagItem(new TagContainer(0x0020, new byte[] { 0, 0, 0, 5 }), false, false));
+            Assert.True(odd.Wait(5000));
+            Assert.False(odd.Result);
+            Assert.True(tid.ValidateTagItem(new TagContainer(0x0020, new byte[] { 0, 0, 0, 7 }), false, false));
+        }
+
+        [Fact]
+        public void WriteMemoryDataInExtendedMode()
+        {
+            TestPortCommands.ExtendedPortMode = true;
+            try
+            {
+                WriteMemory wm = new WriteMemory(0x1000, new byte[] { 1, 2, 3 });
+                wm.DataArray = new byte[] { 4, 5, 6 };
+                Assert.Equal(0x1000u, wm.Address);
+                Assert.Equal(new byte[] { 4, 5, 6 }, wm.DataArray);
+            }
+            finally
+            {
+                TestPortCommands.ExtendedPortMode = false;
             }
         }
     }

@@ -34,6 +34,8 @@ namespace Scanalyzer.Tests
                     Assert.Equal("HELLO", reply);
                     Assert.True(Exchange(handler, "AGAIN", out reply));
                     Assert.Equal("AGAIN", reply);
+                    // A reply other than the expected one fails the exchange.
+                    Assert.False(handler.WriteReadSync(new ByteMessage(Encoding.ASCII.GetBytes("SAME")), new ByteMessage(Encoding.ASCII.GetBytes("SAMX")), 1000));
 
                     port.PassBaud = 19200;
                     handler.ActivateSpecialPortFunctions();

@@ -114,6 +114,17 @@ namespace Scanalyzer.Tests
                 App.Field<Button>(console, "ClearButton").PerformClick();
                 Assert.DoesNotContain("Tool Test Source", sources.Items.Cast<string>());
 
+                // While the log file is closed, messages are kept in memory.
+                LoggingSingletonRegister.Unload();
+                try
+                {
+                    new Logger("Tool Test Source").Log("written while unloaded");
+                }
+                finally
+                {
+                    LoggingSingletonRegister.Load();
+                }
+
                 string zip = Path.Combine("/TMP/SCANALYZER_TESTS", "Scanalyzer Event Report.zip");
                 using (Ui.CloseDialogs())
                 {

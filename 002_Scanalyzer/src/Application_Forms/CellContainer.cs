@@ -99,16 +99,14 @@ namespace Scanalyzer.Application_Forms
             }
             set
             {
-                // Assigning null clears the value but leaves the old DisplayText, because GenText
-                // is only called when the new value is not null.
+                // Assigning null clears the value and its DisplayText.
                 _TagValue = null;
 
                 if (value != null)
                 {
                     _TagValue = value.Clone();
-
-                    GenText();
                 }
+                GenText();
             }
         }
 

@@ -15,6 +15,7 @@ namespace Scanalyzer.Scripts
         /// The scanner is taken from the main window on every access, not stored.
         /// </summary>
         private ScannerAbstraction Scanner { get { return MasterMDI.GetMasterMDI.Scanner; } }
+        private Logger Log = new Logger("CreateScannerDownloadFile");
         public void MakeConfigFile()
         {
             MakeConfigFileFromScanner();
@@ -102,8 +103,9 @@ namespace Scanalyzer.Scripts
                     
                     MessageBox.Show("Successfully Created Configuration File.", "Configuration File Created");
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    Log.Error(e);
                     MessageBox.Show("Error during configuration Creation Process", "See Log for Details.");
                 }
         }

@@ -452,11 +452,11 @@ namespace Scanalyzer.TestPortCommandsNameSpace
             get
             {
                 List<byte> Array = new List<byte>();
-                for(int ii = 8; ii < this.DataBytes.Length - 1; ii++)
+                for(int ii = 8 + ExtraBytes; ii < this.DataBytes.Length - 1; ii++)
                     Array.Add(this.DataBytes[ii]);
                 return Array.ToArray();
             }
-            set { value.CopyTo(DataBytes, 8); CalcAndStoreCheckSum(); }
+            set { SetBytes(8, value, value.Length); CalcAndStoreCheckSum(); }
         }
         #endregion
     }
