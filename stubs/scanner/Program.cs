@@ -97,12 +97,12 @@ namespace ScannerStandIn
         void LoadDefaults()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "002_Scanalyzer", "Database")))
+            while (!Directory.Exists(Path.Combine(dir, "Scanalyzer", "Database")))
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             }
             XmlDocument xml = new XmlDocument();
-            xml.Load(Path.Combine(dir, "002_Scanalyzer", "Database", Folder, McfVersion + ".xml"));
+            xml.Load(Path.Combine(dir, "Scanalyzer", "Database", Folder, McfVersion + ".xml"));
             List<string> names = xml.SelectNodes("//interface").Cast<XmlNode>().Select(n => n.InnerText).ToList();
             Dictionary<string, ushort> ids = new Dictionary<string, ushort>();
             foreach (XmlNode tag in xml.SelectNodes("//tagitem"))

@@ -19,7 +19,7 @@ namespace Scanalyzer.Tests
     public class Setup
     {
         public static readonly string Root = FindRoot();
-        public static readonly string Database = Path.Combine(Root, "002_Scanalyzer", "Database", "Scanalyzer_MCF.CEZ");
+        public static readonly string Database = Path.Combine(Root, "Scanalyzer", "Database", "Scanalyzer_MCF.CEZ");
         public static readonly string Work = Path.Combine(Path.GetTempPath(), "SCANALYZER_TESTS");
 
         public Setup()
