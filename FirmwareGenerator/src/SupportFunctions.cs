@@ -157,9 +157,7 @@ namespace FirmwareGenerator
             // 0x10000.
             _16BitChecksum = (Int16)(-_16BitChecksum & 0xFFFF);
 
-            byte[] _byteCheck = BitConverter.GetBytes(_16BitChecksum);
-
-            return _byteCheck;
+            return BitConverter.GetBytes(_16BitChecksum);
         }
 
         public static byte[] intToByteArray(int value)
@@ -176,8 +174,8 @@ namespace FirmwareGenerator
 
         public static int ByteArraytoInt(byte[] value)
         {
-            return (int)((value[0] << 24) | (value[1] << 16) |
-              (value[2] << 8) | value[3]);
+            return (value[0] << 24) | (value[1] << 16) |
+              (value[2] << 8) | value[3];
         }
 
         public static int HexStringToInt(string s)

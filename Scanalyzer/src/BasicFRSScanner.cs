@@ -968,8 +968,7 @@ namespace Scanalyzer
         /// <returns> FirmwareDownload object that will do most of the work. </returns>
         public FirmwareDownloader GetFirmwareDownloader(bool BootloaderRecovery )
         {
-            FirmwareDownloader dfd = StaticFactory.BuildFirmwareDownloader(_ScannerDetails.ScannerSelect, BootloaderRecovery);
-            return dfd;
+            return StaticFactory.BuildFirmwareDownloader(_ScannerDetails.ScannerSelect, BootloaderRecovery);
         }
 
         /// <summary>
@@ -1412,7 +1411,7 @@ namespace Scanalyzer
             {
                 // In recovery the scanner is already in the bootloader, so the entry command and
                 // its delay are skipped.
-                if (!SendCommandAck(new EnterBoatLoaderMode()))
+                if (!SendCommandAck(new EnterBootloaderMode()))
                 {
                     Log.Error("FAILED TO ENTER BOOTLOADER MODE...");
                     return null;
@@ -1445,9 +1444,7 @@ namespace Scanalyzer
                 return null;
             }
 
-            InterfaceParameters ip = new InterfaceParameters(new BootCMDResponses(new AlrevikMessage(bm2)));
-
-            return ip;
+            return new InterfaceParameters(new BootCMDResponses(new AlrevikMessage(bm2)));
 
         }
 

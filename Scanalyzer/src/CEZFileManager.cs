@@ -177,9 +177,7 @@ namespace Scanalyzer
 
         public ScannerFiles BuildScannerFiles(SelectScannerConfig ssc, ScannerInformation si)
         {
-            ScannerFiles sf = null;
-            
-            sf = new ScannerFiles();
+            ScannerFiles sf = new ScannerFiles();
 
             sf.ScannerSelect = ssc;
 

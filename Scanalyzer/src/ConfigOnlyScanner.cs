@@ -32,8 +32,7 @@ namespace Scanalyzer
 
         public List<string> GetEventLog(bool raw)
         {
-            List<string> ret = new List<string>();
-            return ret;
+            return new List<string>();
         }
 
         public void LoadScanner()

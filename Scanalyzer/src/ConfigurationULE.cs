@@ -216,8 +216,7 @@ namespace Scanalyzer
                 }
 
                 /// Length, inclusive of the final CR LF
-                ushort length = 0;
-                length = bytes[4];
+                ushort length = bytes[4];
                 // Length is big-endian: bytes[4] is the high byte, bytes[5] the low byte.
                 length = (ushort)((length << 8) | bytes[5]);
 

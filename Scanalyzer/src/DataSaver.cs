@@ -48,8 +48,7 @@ namespace Scanalyzer
 
 		public string[] GetValues()
 		{
-			string[] s = rk.GetValueNames();
-			return s;
+			return rk.GetValueNames();
 		}
 
 		/// <summary>

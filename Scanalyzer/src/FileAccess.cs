@@ -84,8 +84,7 @@ namespace Scanalyzer
         /// </summary>
         public virtual unsafe bool StartRead(ref BytePacket bp)
         {
-            bool ReadOK = false;
-            ReadOK = System_Calls.ReadFile(handle, (byte*)bp.Pinned.AddrOfPinnedObject(), bp._Size, null,
+            bool ReadOK = System_Calls.ReadFile(handle, (byte*)bp.Pinned.AddrOfPinnedObject(), bp._Size, null,
                 ref bp.OLP);
 
             if (false == ReadOK)
@@ -113,9 +112,7 @@ namespace Scanalyzer
         /// </summary>
         public virtual unsafe bool StartWrite(ref BytePacket bp)
         {
-            bool WriteOK = false;
-
-            WriteOK = System_Calls.WriteFile(handle, (byte*)bp.Pinned.AddrOfPinnedObject(), bp._Size, null,
+            bool WriteOK = System_Calls.WriteFile(handle, (byte*)bp.Pinned.AddrOfPinnedObject(), bp._Size, null,
                 ref bp.OLP);
             if (false == WriteOK)
             {
@@ -209,7 +206,7 @@ namespace Scanalyzer
         {
             // Manual-reset, initially unsignalled event so GetOverlappedResult can wait on this
             // packet's completion.
-            OLP.EventHandle = (IntPtr)System_Calls.CreateEvent(IntPtr.Zero, true, false, null);
+            OLP.EventHandle = System_Calls.CreateEvent(IntPtr.Zero, true, false, null);
             _Bytes = new byte[MAX_READ_WRITE];
             Pinned = GCHandle.Alloc(_Bytes, GCHandleType.Pinned);
             _Size = 0;
@@ -217,7 +214,7 @@ namespace Scanalyzer
         }
         public void Dispose()
         {
-            System_Calls.CloseHandle((IntPtr)OLP.EventHandle);
+            System_Calls.CloseHandle(OLP.EventHandle);
             Clear();
             Pinned.Free();
             _Bytes = null;

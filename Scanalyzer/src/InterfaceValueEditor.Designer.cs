@@ -71,7 +71,7 @@ namespace Scanalyzer
             this.ApplyToAll.TabIndex = 6;
             this.ApplyToAll.Text = "Apply To All";
             this.ApplyToAll.UseVisualStyleBackColor = true;
-            this.ApplyToAll.Click += new System.EventHandler(this.ApplyToAll_Click_1);
+            this.ApplyToAll.Click += new System.EventHandler(this.ApplyToAll_Click);
             // 
             // InterfaceValueEditor
             // 

@@ -215,7 +215,7 @@ namespace Scanalyzer
         /// The subscriber applies the value to the other interfaces; this control only passes its
         /// current value and its own interface ID.
         /// </summary>
-        private void ApplyToAll_Click_1(object sender, EventArgs e)
+        private void ApplyToAll_Click(object sender, EventArgs e)
         {
             if (this.SetAllInterfaces != null)
             {

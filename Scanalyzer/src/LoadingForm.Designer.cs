@@ -29,7 +29,7 @@ namespace Scanalyzer
             this.LoadingText.TabIndex = 0;
             this.LoadingText.Text = "Loading";
             this.LoadingText.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.LoadingText.Click += new System.EventHandler(this.label1_Click);
+            this.LoadingText.Click += new System.EventHandler(this.LoadingText_Click);
             // 
             // progressBar1
             // 

@@ -125,7 +125,7 @@ namespace Scanalyzer
             return;
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void LoadingText_Click(object sender, EventArgs e)
         {
 
         }

@@ -82,7 +82,7 @@ namespace Scanalyzer
         /// <summary>
         /// Read Bytes requested by the user
         /// </summary>
-        private int ReadBytes = 65535;
+        private int ReadBytes = BytePacket.MAX_READ_WRITE;
 
         /// <summary>
         /// PortHandler Constructor
@@ -253,14 +253,14 @@ namespace Scanalyzer
             lock (this)
             {
                 // The worker reads only the expected reply length during this call; the default
-                // 65535 is restored afterwards.
+                // is restored afterwards.
                 ReadBytes = recieve.DataBytes.Length; //Number of Bytes expected to read
 
                 //Send and Recieve given parameters.
                 ByteMessage msg = new ByteMessage();
                 retval = WriteRead(send, msg, timeout);
 
-                ReadBytes = 65535;
+                ReadBytes = BytePacket.MAX_READ_WRITE;
 
                 //Return results
                 if (retval)

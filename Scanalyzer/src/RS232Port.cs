@@ -168,8 +168,7 @@ namespace Scanalyzer
         private string GetLastErrorMessage()
         {
             int error_num = Marshal.GetLastWin32Error();
-            String err_message = new Win32Exception(error_num).Message;
-            return err_message;
+            return new Win32Exception(error_num).Message;
         }
 
         /// <summary>

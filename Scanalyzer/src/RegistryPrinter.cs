@@ -24,10 +24,10 @@ namespace Scanalyzer
 
 		public void PrintRegistry()
 		{
-            RecorseKeys( keyName);
+            RecurseKeys( keyName);
 		}
 
-        private void RecorseKeys(string reg_key_name)
+        private void RecurseKeys(string reg_key_name)
         {
             // CreateSubKey opens the key and makes it if missing, so printing never fails on a
             // fresh install.
@@ -40,7 +40,7 @@ namespace Scanalyzer
             {
                 // Recursion builds the full relative path each time, and each level closes its own
                 // key after its children are done.
-                RecorseKeys(reg_key_name + "\\" + ss);
+                RecurseKeys(reg_key_name + "\\" + ss);
             }
 
             basekey.Close();

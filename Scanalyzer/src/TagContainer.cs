@@ -84,8 +84,7 @@ namespace Scanalyzer
 
         public TagContainer Clone()
         {
-            TagContainer tc = new TagContainer(this);
-            return tc;
+            return new TagContainer(this);
         }
 
         public override string ToString()

@@ -71,8 +71,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
             // field itself. For ReadConfig that is 2 + 2 + 1 = 5.
             if (ExtendedPortMode)
             {
-                    // Equals ExtendedHeaderWrite (0x81).
-                    Header = HeaderWrite | 0x80; // extended port.
+                    Header = ExtendedHeaderWrite;
                     Size = 2 + length + 1; // $checksum
                     Command = _Command;
             }
@@ -96,7 +95,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
 
             if (ExtendedPortMode)
             {
-                    Header = HeaderWrite | 0x80; // extended port.
+                    Header = ExtendedHeaderWrite;
                     Size = contents.Length + 1;
             }
             else
@@ -345,9 +344,9 @@ namespace Scanalyzer.TestPortCommandsNameSpace
     {
         public GetStatus() : base(0x0020, 0x00) { }
     }
-    public class EnterBoatLoaderMode : TestPortCommands 
+    public class EnterBootloaderMode : TestPortCommands 
     {
-        public EnterBoatLoaderMode() : base(0x0047, 0x00) { }
+        public EnterBootloaderMode() : base(0x0047, 0x00) { }
     }
 
     public class ReadVersionShort : TestPortCommands 
@@ -634,9 +633,8 @@ namespace Scanalyzer.TestPortCommandsNameSpace
         int add_offset = 0;
 
         public TestPortResponce(ByteMessage data_packet) : base(data_packet) {
-            // Header is read through base.GetByte, unshifted, before add_offset is set. It equals
-            // ExtendedHeaderRead (0x82).
-            if (Header == 0x82)
+            // Header is read through base.GetByte, unshifted, before add_offset is set.
+            if (Header == TestPortCommands.ExtendedHeaderRead)
                 add_offset = 3;
         }
 
@@ -968,7 +966,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
                 {
                     byte B = GetByte(offset++);
                     Message.Append((char)B);
-                    if ((char)B == 0x00)
+                    if (B == 0x00)
                         break;
                 }
                 string description = Message.ToString();
@@ -1002,8 +1000,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
         {
             get
             {
-                string description = GetString(2, Size - 1);
-                return description;
+                return GetString(2, Size - 1);
             }
         }
         public string EventDescriptionMessage { get{ return String.Format(FormatterString, "Index", "Id", "Value", "Description");} }
