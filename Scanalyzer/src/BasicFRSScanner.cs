@@ -1796,7 +1796,7 @@ namespace Scanalyzer
             LoadingScreen.SetInformationText("Reset and Reconnect...");
             // Captured before Reset, because Reset clears the global extended-mode flag and the
             // reconnect has to know whether to re-enter that mode.
-            bool extnededPortModeFlag = TestPortCommands.ExtendedPortMode;
+            bool extendedPortModeFlag = TestPortCommands.ExtendedPortMode;
             Reset(BootLoaderMode);
 
 
@@ -1821,7 +1821,7 @@ namespace Scanalyzer
                     // port that is not ready yet are swallowed so the loop keeps probing.
                     if (SendCommandResponse(new ReadInterface(), rv))
                     {
-                        if (extnededPortModeFlag)
+                        if (extendedPortModeFlag)
                         {
                             if (!SendCommandAck(new EnterTestPortExtendedMode()))
                             {

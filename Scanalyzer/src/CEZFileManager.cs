@@ -203,7 +203,7 @@ namespace Scanalyzer
             // throws.
             if (xml_stream == null)
             {
-                string org_xml_serach = xml_search.Clone().ToString();
+                string org_xml_search = xml_search.Clone().ToString();
                 List<string> xmls = GetFilesByType(scanner_type, ".xml");
                 xmls.Sort();
                 xmls.Reverse();
@@ -211,7 +211,7 @@ namespace Scanalyzer
                 xml_search = xmls[0];
 
                 xml_stream = GetFile(xml_search);
-                _log.Event("Loading XML file : {0}, instead of XML file {1}", xml_search, org_xml_serach);
+                _log.Event("Loading XML file : {0}, instead of XML file {1}", xml_search, org_xml_search);
             }
 
             // The picture is looked up by type string, not version, inside the model folder.
@@ -231,10 +231,10 @@ namespace Scanalyzer
             // folder qualifies.
             if (picture_stream == null)
             {
-                string org_ps_serach = "unknown.jpg";
-                picture_stream = GetFile(org_ps_serach);
-                _log.Event("Loading Image File: {0}, instead of Image File: {1} ", org_ps_serach, picture_search);
-                picture_search = org_ps_serach;
+                string org_ps_search = "unknown.jpg";
+                picture_stream = GetFile(org_ps_search);
+                _log.Event("Loading Image File: {0}, instead of Image File: {1} ", org_ps_search, picture_search);
+                picture_search = org_ps_search;
             }
 
             string event_search = "";
@@ -302,11 +302,11 @@ namespace Scanalyzer
             int file_start = xml_search.LastIndexOf("/") + 1;
             string file_xml = xml_search.Substring(file_start, xml_search.Length - file_start);
 
-            int eile_start = event_search.LastIndexOf("/") + 1;
-            string file_evt = event_search.Substring(eile_start, event_search.Length - eile_start);
+            int event_start = event_search.LastIndexOf("/") + 1;
+            string file_evt = event_search.Substring(event_start, event_search.Length - event_start);
 
-            int pile_start = picture_search.LastIndexOf("/") + 1;
-            string file_pic = picture_search.Substring(pile_start, picture_search.Length - pile_start);
+            int picture_start = picture_search.LastIndexOf("/") + 1;
+            string file_pic = picture_search.Substring(picture_start, picture_search.Length - picture_start);
 
             MasterMDI.PostMessage(string.Format("Connected to {0}, with files {1}, {2}, {3}", ssc.Type_String, file_xml, file_evt, file_pic));
             return sf;

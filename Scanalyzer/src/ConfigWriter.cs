@@ -406,13 +406,13 @@ namespace Scanalyzer
                 {
                     TagItemDetails tid = ConfigMaster.TagItems[tag];
 
-                    bool wtiteLine = true;
+                    bool writeLine = true;
                     if (tid.AccessCentralized)
                     {
-                        wtiteLine = false;
+                        writeLine = false;
                     }
 
-                    if (wtiteLine)
+                    if (writeLine)
                     {
                         string temp = GenerateConfigFileLine(Config[tag], tid);
 

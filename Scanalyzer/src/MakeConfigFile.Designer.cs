@@ -48,7 +48,7 @@ namespace Scanalyzer
             this.label4 = new System.Windows.Forms.Label();
             this.ActiveInterface = new System.Windows.Forms.ComboBox();
             this.ExportAllTags = new System.Windows.Forms.CheckBox();
-            this.atedActiveInterfaceOnly = new System.Windows.Forms.CheckBox();
+            this.ActiveInterfaceOnly = new System.Windows.Forms.CheckBox();
             this.groupBox1.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.CommitBox.SuspendLayout();
@@ -263,19 +263,19 @@ namespace Scanalyzer
             this.ExportAllTags.Text = "Export All Tags? (Not Recommended)";
             this.ExportAllTags.UseVisualStyleBackColor = true;
             // 
-            // atedActiveInterfaceOnly
+            // ActiveInterfaceOnly
             // 
-            this.atedActiveInterfaceOnly.AutoSize = true;
-            this.atedActiveInterfaceOnly.Checked = true;
-            this.atedActiveInterfaceOnly.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.atedActiveInterfaceOnly.Enabled = false;
-            this.atedActiveInterfaceOnly.Location = new System.Drawing.Point(6, 107);
-            this.atedActiveInterfaceOnly.Name = "atedActiveInterfaceOnly";
-            this.atedActiveInterfaceOnly.Size = new System.Drawing.Size(131, 17);
-            this.atedActiveInterfaceOnly.TabIndex = 10;
-            this.atedActiveInterfaceOnly.Text = "Active Interface Only?";
-            this.atedActiveInterfaceOnly.UseVisualStyleBackColor = true;
-            this.atedActiveInterfaceOnly.Visible = false;
+            this.ActiveInterfaceOnly.AutoSize = true;
+            this.ActiveInterfaceOnly.Checked = true;
+            this.ActiveInterfaceOnly.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.ActiveInterfaceOnly.Enabled = false;
+            this.ActiveInterfaceOnly.Location = new System.Drawing.Point(6, 107);
+            this.ActiveInterfaceOnly.Name = "ActiveInterfaceOnly";
+            this.ActiveInterfaceOnly.Size = new System.Drawing.Size(131, 17);
+            this.ActiveInterfaceOnly.TabIndex = 10;
+            this.ActiveInterfaceOnly.Text = "Active Interface Only?";
+            this.ActiveInterfaceOnly.UseVisualStyleBackColor = true;
+            this.ActiveInterfaceOnly.Visible = false;
             // 
             // MakeConfigFile
             // 
@@ -320,7 +320,7 @@ namespace Scanalyzer
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.ComboBox ActiveInterface;
-        private System.Windows.Forms.CheckBox atedActiveInterfaceOnly;
+        private System.Windows.Forms.CheckBox ActiveInterfaceOnly;
         private System.Windows.Forms.CheckBox ExportAllTags;
         private System.Windows.Forms.GroupBox CommitBox;
         private System.Windows.Forms.RadioButton CommitToUser;

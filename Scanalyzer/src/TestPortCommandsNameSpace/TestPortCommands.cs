@@ -231,7 +231,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
     }
 
 
-    #region Conrete Commands
+    #region Concrete Commands
     /// <summary>
     /// Built from raw bytes, so the command 0x0009 and its argument are both in the array.
     /// </summary>
@@ -365,7 +365,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
         public ClearConfigurationArea() : base(0x0018, 0x01) { ClearConfigArgument = 0x00; }
         public ClearConfigurationArea(byte Argument) : base(0x0018, 0x01) { ClearConfigArgument = Argument; }
 
-        #region BayeMessages that rely on position definitions
+        #region Byte Messages that rely on position definitions
         public byte ClearConfigArgument
         {
             get { return GetByte(4); }
@@ -392,7 +392,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
             this.Length = _Length;
         }
 
-        #region BytMessages that rely on positioning definitions.
+        #region Byte Messages that rely on positioning definitions.
         public uint Address
         {
             get { return GetInt(4); }
@@ -425,7 +425,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
         // byte array data
         public WriteMemory(uint _Address, byte[] Data) : base(0x0138, 4 + Data.Length) { Address = _Address; SetBytes(8, Data, Data.Length); CalcAndStoreCheckSum(); }
 
-        #region BayteMessages that rely on position definitions
+        #region Byte Messages that rely on position definitions
         public uint Address
         {
             get { return GetInt(4); }
