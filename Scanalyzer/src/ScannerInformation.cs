@@ -151,13 +151,12 @@ namespace Scanalyzer
    // This is true when product equals one of 9800i, 9800i lite, 9300i, 9400i, 3400i or 3500 HSI;
    // the comparison is ordinal and case-sensitive. 3200VSi, 3300HSi, 800i and the older names give
    // false. A null product throws.
-   bool r = (!((product.CompareTo(S9800i) != 0) &&
+   return (!((product.CompareTo(S9800i) != 0) &&
         (product.CompareTo(S9800il) != 0) &&
         (product.CompareTo(S9300i) != 0) &&
         (product.CompareTo(S9400i) != 0) &&
         (product.CompareTo(S3400i) != 0)) ||
         (product.CompareTo(S3500i) ==0));
-   return r; 
   }
 
         /// <summary>
@@ -230,7 +229,7 @@ namespace Scanalyzer
             EAS = eas;
             // Scale support is taken from the version report and not from the hasScale argument.
             // Any ScaleInterfaceSelected value other than 0xff counts as having a scale.
-            HasScale = (rvr.ScaleInterfaceSelected == 0xff) ? false : true;
+            HasScale = rvr.ScaleInterfaceSelected != 0xff;
         }
 
         /// <summary>

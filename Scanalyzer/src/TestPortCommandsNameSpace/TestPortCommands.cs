@@ -874,7 +874,7 @@ namespace Scanalyzer.TestPortCommandsNameSpace
                 ushort ifc = data[ii];
                 ifc <<= 8;
                 ifc |= data[ii + 1];
-                bool supported = (data[ii+2] == 1) ? true : false;
+                bool supported = data[ii+2] == 1;
                 if (supported)
                 {
                     interfaces.Add(ifc);
