@@ -203,7 +203,7 @@ namespace Scanalyzer
             // throws.
             if (xml_stream == null)
             {
-                string org_xml_search = xml_search.Clone().ToString();
+                string org_xml_search = xml_search;
                 List<string> xmls = GetFilesByType(scanner_type, ".xml");
                 xmls.Sort();
                 xmls.Reverse();

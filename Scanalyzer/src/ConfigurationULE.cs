@@ -22,7 +22,7 @@ namespace Scanalyzer
         public ConfigurationULE Clone()
         {
             ConfigurationULE uleconfig = new ConfigurationULE();
-            uleconfig.ULEText = (string)this.ULEText.Clone();
+            uleconfig.ULEText = this.ULEText;
             uleconfig.Version = this.Version;
 
             return uleconfig;
