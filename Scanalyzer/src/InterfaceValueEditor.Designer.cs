@@ -25,6 +25,7 @@ namespace Scanalyzer
             // 
             // LoadDefault
             // 
+            this.LoadDefault.AutoSize = true;
             this.LoadDefault.Location = new System.Drawing.Point(312, 3);
             this.LoadDefault.Name = "LoadDefault";
             this.LoadDefault.Size = new System.Drawing.Size(88, 21);
@@ -65,6 +66,7 @@ namespace Scanalyzer
             // 
             // ApplyToAll
             // 
+            this.ApplyToAll.AutoSize = true;
             this.ApplyToAll.Location = new System.Drawing.Point(312, 30);
             this.ApplyToAll.Name = "ApplyToAll";
             this.ApplyToAll.Size = new System.Drawing.Size(88, 20);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -32,6 +33,14 @@ namespace Scanalyzer.Tests
                 }
                 typed = true;
                 InterfaceValueEditor first = editor.Controls.Find("EditorPanel", true).Single().Controls.OfType<InterfaceValueEditor>().First();
+                foreach (string name in new[] { "LoadDefault", "ApplyToAll" })
+                {
+                    // Mono leaves a five-pixel edge round a button's text, and draws no text
+                    // that does not fit within it.
+                    Button button = App.Field<Button>(first, name);
+                    Size text = TextRenderer.MeasureText(button.Text, button.Font);
+                    Assert.True(button.Width >= text.Width + 10 && button.Height >= text.Height + 10, name + " is cut off.");
+                }
                 App.Field<TextBox>(first, "TagEditText").Text = value;
                 App.Field<Button>(editor, "TagOkButton").PerformClick();
                 return true;
