@@ -53,6 +53,7 @@ namespace ScannerStandIn
             }
             Input = Console.OpenStandardInput();
             Output = Console.OpenStandardOutput();
+            Console.Error.WriteLine("Ready.");
             byte[] frame;
             while ((frame = scanner.ReadFrame()) != null)
             {

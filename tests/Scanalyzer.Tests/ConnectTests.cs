@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,6 +18,12 @@ namespace Scanalyzer.Tests
         {
             string exe = Path.Combine(Setup.Root, "stubs", "scanner", "bin", "Debug", "net48", "Scanner.exe");
             Socat = new Socat(name, string.Format("EXEC:\"mono {0} {1}{2}\"", exe, type, boot ? " --boot" : ""));
+            // A command sent while the stand-in still loads is answered late, after the program
+            // has sent it again, and each later reply then meets the command before its own.
+            for (int i = 0; i < 200 && !Socat.ErrorLines.Contains("Ready."); i++)
+            {
+                Thread.Sleep(50);
+            }
             Ui.Run(() => new ComPortDialog().ComNumber = Socat.Link);
         }
 
